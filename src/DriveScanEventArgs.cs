@@ -1,0 +1,28 @@
+using System;
+
+namespace LorriRel
+{
+    public delegate void DriveScanEventHandler(object sender, DriveScanEventArgs e);
+
+    public enum DriveScanEvent
+    {
+        ConnectSucceeded = 0,           // TCP connection established
+        ConnectFailed,                  // Connection failed
+        /// <summary>
+        /// Per these comments, SocketClosure is a local close and ConnectionClosedByDevice is a
+        /// remote one.
+        /// </summary>
+        SocketClosure,                  // Connection closed by local application
+        ConnectionClosedByDevice,       // Connection closed by device
+    };
+
+    public class DriveScanEventArgs : EventArgs
+    {
+        public DriveScanEvent nEvent;
+
+        public DriveScanEventArgs(DriveScanEvent nEvent)
+        {
+            this.nEvent = nEvent;
+        }
+    }
+}
