@@ -74,6 +74,7 @@ namespace LorriRel
     {
         Idle,
         Connecting,
+        Connected,
         EnterCmdMode,
         Identify,
         OperationSeq,
@@ -111,6 +112,7 @@ namespace LorriRel
         RxFunctionCode,
         Receiving,
         ReceivingIxbezaOptionCard,
+        ReceivingYaskawaOptionCard = ReceivingIxbezaOptionCard,
         ReceivingDigiX2DInfo,
         ReceivingDigiTSWInfo
     }
@@ -147,8 +149,31 @@ namespace LorriRel
         V7Case,
         V1000CH,
         A1000CH,
-        DDCS2CH
+        DDCS2CH,
 
+        // The names DriveNode's model list uses for the same drives
+        OPDDC = DDC,
+        P3_Series_2 = P3S2,
+        V7 = V7Case,
+        G_Plus_Mini = V1000CH,
+        G_VG_Series_4 = A1000CH,
+        OPDDC_S2 = DDCS2CH
+    }
+
+    /// <summary>
+    /// Indexes of the modem search grid's columns, in the order the designer adds them.
+    /// </summary>
+    public enum ScannerColumns
+    {
+        Type,
+        Description,
+        Version,
+        Address,
+        Network,
+        Gateway,
+        MAC,
+        Access,
+        DigiDeviceType
     }
 
     public enum DigiDeviceType
@@ -244,14 +269,6 @@ namespace LorriRel
         ConnectionAborted
     }
 
-    public enum DriveScanEvent
-    {
-        ConnectSucceeded,
-        ConnectFailed,
-        ConnectionClosedByDevice,
-        SocketClosure
-    }
-
     public enum CoboxAnswers
     {
         None,
@@ -311,8 +328,6 @@ namespace LorriRel
     /// <summary>
     /// Event handling delegates
     /// </summary>
-    public delegate void DriveNodeEventHandler(object sender, DriveNodeEventArgs e);
-    public delegate void DriveScanEventHandler(object sender, DriveScanEventArgs e);
     public delegate void LoopbackEventHandler(object sender, LoopbackEventArgs e);
     public delegate void ScannerEventHandler(object sender, ScannerEventArgs e);
     public delegate void SeqEventHandler(object sender, SeqEventArgs e);

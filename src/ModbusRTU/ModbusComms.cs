@@ -61,3 +61,49 @@ namespace LorriRel.ModbusRTU
     /// </summary>
     public delegate void ModbusLlcEventHandler(object sender, ModbusLlcEventArgs e);
 }
+
+namespace LorriRel.ModbusRTU
+{
+    /// <summary>
+    /// A link layer event; a received message carries its PDU (function code onwards, no address
+    /// or CRC) and the number of PDU bytes.
+    /// </summary>
+    public class ModbusLlcEventArgs : System.EventArgs
+    {
+        public ModbusRtuLlcEvent nEvent;
+        public byte[] arrPdu;
+        public byte nCount;
+
+        public ModbusLlcEventArgs(ModbusRtuLlcEvent nEvent)
+        {
+            this.nEvent = nEvent;
+        }
+
+        public ModbusLlcEventArgs(ModbusRtuLlcEvent nEvent, byte[] arrPdu, byte nCount)
+        {
+            this.nEvent = nEvent;
+            this.arrPdu = arrPdu;
+            this.nCount = nCount;
+        }
+    }
+
+    /// <summary>
+    /// An application layer event: the command it answers, the exception code of an error reply
+    /// and the register value read.
+    /// </summary>
+    public class ModbusAppEventArgs : System.EventArgs
+    {
+        public ModbusRtuAppEvent nEvent;
+        public byte nCmdId;
+        public byte nErrorCode;
+        public ushort nData;
+
+        public ModbusAppEventArgs(ModbusRtuAppEvent nEvent, byte nCmdId, byte nErrorCode, ushort nData)
+        {
+            this.nEvent = nEvent;
+            this.nCmdId = nCmdId;
+            this.nErrorCode = nErrorCode;
+            this.nData = nData;
+        }
+    }
+}
