@@ -1232,6 +1232,7 @@ namespace LorriRel
             this.txtSYTERIABaseEthernetMACAddress.Name = "txtSYTERIABaseEthernetMACAddress";
             this.txtSYTERIABaseEthernetMACAddress.Size = new System.Drawing.Size(167, 20);
             this.txtSYTERIABaseEthernetMACAddress.TabIndex = 12;
+            this.txtSYTERIABaseEthernetMACAddress.FieldChangedEvent += new System.EventHandler<LorriRel.Controls.MacChangedEventArgs>(this.txtSYTERIABaseMacAddress_FieldChangedEvent);
             this.toolTip1.SetToolTip(this.txtSYTERIABaseEthernetMACAddress, "This can be found on the label on the back of the SYTERIA Base modem.");
             // 
             // lblSYTERIABaseEthernetIpAddress
@@ -1588,7 +1589,6 @@ namespace LorriRel
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.AutoSize = true;
             this.ClientSize = new System.Drawing.Size(784, 561);
             this.Controls.Add(this.panelRadioNetworkSettings);
             this.Controls.Add(this.panelSYTERIABase);
