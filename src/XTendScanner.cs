@@ -203,14 +203,17 @@ namespace LorriRel
             {
                 m_InitUdpSock();
 
-                // Yaskawa cards answer the ASCII text on UDP 6160, and Digi modems answer the
-                // "DIGI" packet on UDP 2362. Both go out on the same socket, so all replies come
-                // back to port 30719.
+                // Yaskawa cards answer the ASCII text on UDP 6160, Digi modems answer the "DIGI"
+                // packet on UDP 2362 and Ethernet modems the version query on UDP 30718. All go
+                // out on the same socket, so all replies come back to port 30719.
                 for (short i = 0; i < BROADCAST_SENDS; i++)
                     m_sockBroadcast.SendTo(yCmdScan, new IPEndPoint(IPAddress.Broadcast, YASKAWA_UDP_PORT));
 
                 for (short i = 0; i < BROADCAST_SENDS; i++)
                     m_sockBroadcast.SendTo(x2dScan, new IPEndPoint(IPAddress.Broadcast, DIGI_X2_UDP_PORT));
+
+                for (short i = 0; i < BROADCAST_SENDS; i++)
+                    m_sockBroadcast.SendTo(cmdScan, m_remotehost);
 
                 // The scan has no end-of-list message and ends only when this 2.5 s timer runs
                 // out.
@@ -250,6 +253,9 @@ namespace LorriRel
 
                 for (short i = 0; i < BROADCAST_SENDS; i++)
                     m_sockBroadcast.SendTo(x2dScan, new IPEndPoint(IPAddress.Broadcast, DIGI_X2_UDP_PORT));
+
+                for (short i = 0; i < BROADCAST_SENDS; i++)
+                    m_sockBroadcast.SendTo(cmdScan, m_remotehost);
 
                 m_TimerStart(m_tmrScan, SCAN_TIME);
             }
@@ -980,12 +986,12 @@ namespace LorriRel
                         if (!m_Dict.ContainsKey(SYTERIADemo.UrlMain))
                         {
                             m_Dict.Add(SYTERIADemo.UrlMain, m_Devices.Count);
-                            m_Devices.Add(new EthernetDevice("6.10", SYTERIADemo.MacAddress, "WM-E-05", SYTERIADemo.UrlMain, sMask, sGateway, false));
+                            m_Devices.Add(new EthernetDevice("6.10", SYTERIADemo.MacAddress, "WM-E-05", SYTERIADemo.IpAddress, sMask, sGateway, false));
                         }
                     }
                     else
                     {
-                        var demoDevice = new EthernetDevice("6.10", SYTERIADemo.MacAddress, "WM-E-05", SYTERIADemo.UrlMain, sMask, sGateway, false);
+                        var demoDevice = new EthernetDevice("6.10", SYTERIADemo.MacAddress, "WM-E-05", SYTERIADemo.IpAddress, sMask, sGateway, false);
 
                         try
                         {
@@ -1558,8 +1564,61 @@ namespace LorriRel
             Console.WriteLine();
         }
 
+        /// <summary>
+        /// A Digi answer that is not an X2D one. The address fields sit where the X2D handler reads
+        /// them, and the type text "TS4 W RJ" stands where the X2D name does.
+        /// </summary>
         private void m_ReceiveDigiTSWQueryAnswer()
         {
+            const string TSW_TYPE = "TS4 W RJ";
+
+            string sMac = String.Format("{0:X2}:{1:X2}:{2:X2}:{3:X2}:{4:X2}:{5:X2}",
+                                        m_arrPdu[10], m_arrPdu[11], m_arrPdu[12], m_arrPdu[13], m_arrPdu[14], m_arrPdu[15]);
+            string sIPAddr = String.Format("{0}.{1}.{2}.{3}", m_arrPdu[18], m_arrPdu[19], m_arrPdu[20], m_arrPdu[21]);
+            string sIPMask = String.Format("{0}.{1}.{2}.{3}", m_arrPdu[24], m_arrPdu[25], m_arrPdu[26], m_arrPdu[27]);
+            string sIPGateway = String.Format("{0}.{1}.{2}.{3}", m_arrPdu[30], m_arrPdu[31], m_arrPdu[32], m_arrPdu[33]);
+            string sType = Encoding.ASCII.GetString(m_arrPdu, 48, TSW_TYPE.Length);
+            Console.WriteLine("ReceiveDigiTSWQueryAnswer: Type: {0} MAC: {1} IP: {2}", sType, sMac, sIPAddr);
+
+            if (string.Compare(sType, TSW_TYPE, true) != 0)
+                return;
+
+            switch (m_nOp)
+            {
+                case ScannerOp.Scanning:
+                    if (m_Dict.ContainsKey(sMac))
+                        break;
+
+                    // As for X2D, the unit is local when the chosen adapter's subnet holds its
+                    // reported address.
+                    bool isLocal = false;
+                    byte[] activeHost = IPAddress.Parse(sIPAddr).GetAddressBytes();
+                    foreach (NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces())
+                    {
+                        foreach (UnicastIPAddressInformation ip in nic.GetIPProperties().UnicastAddresses)
+                        {
+                            if (ip.Address.ToString() == m_sLocalHostIP && ip.IPv4Mask != null)
+                            {
+                                byte[] ipAddr = ip.Address.GetAddressBytes();
+                                byte[] netMask = ip.IPv4Mask.GetAddressBytes();
+                                isLocal |= Enumerable.Range(0, 4).All(j => (ipAddr[j] & netMask[j]) == (activeHost[j] & netMask[j]));
+                            }
+                        }
+                    }
+
+                    string sVersion = Encoding.ASCII.GetString(m_arrPdu, 91, 11);
+                    m_Dict.Add(sMac, m_Devices.Count);
+                    m_Devices.Add(new EthernetDevice(sVersion, sMac, sType, sIPAddr, sIPMask, sIPGateway, isLocal));
+                    break;
+
+                case ScannerOp.FindingMac:
+                    if (string.Compare(m_sMacFind, sMac, true) == 0)
+                    {
+                        m_sIpFind = sIPAddr;
+                        m_GenerateFinalEvent(ScannerEvent.FindMacCompleted);
+                    }
+                    break;
+            }
         }
 
         /// <summary>
