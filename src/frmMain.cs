@@ -1028,8 +1028,8 @@ namespace LorriRel
             if (pItem1 != null)
             {
                 bool bControlsEnabled;
-                // The Write button is enabled only when the baud combo shows the 0xFF Custom
-                // entry, the bay combo shows Custom (0x11), or either combo has nothing selected.
+                // The Write button is disabled when the baud combo shows the 0xFF Custom entry,
+                // the bay combo shows Custom (0x11), or either combo has nothing selected.
                 bControlsEnabled = (pItem1.ItemData == 0xFF);
                 bEnabled |= bControlsEnabled;
             }
@@ -1054,7 +1054,7 @@ namespace LorriRel
                 bEnabled = true;
             }
 
-            btnSYTERIARemoteWrite.Enabled = bEnabled;
+            btnSYTERIARemoteWrite.Enabled = !bEnabled;
         }
 
         private delegate void UpdateSerialPortCallback();
@@ -1740,26 +1740,32 @@ namespace LorriRel
 
         private void miTestIpParse_Click(object sender, EventArgs e)
         {
+            NetParser.TestParseIpHelper(txtSYTERIABaseEthernetIPAddress.Text);
         }
 
         private void miTestMacParse_Click(object sender, EventArgs e)
         {
+            NetParser.TestParseMacHelper(txtSYTERIABaseEthernetMACAddress.Text);
         }
 
         private void miTestSubnetMaskValidate_Click(object sender, EventArgs e)
         {
+            NetParser.TestNetMaskValidation(txtSYTERIABaseEthernetSubnet.Text);
         }
 
         private void miTestIdentifySYTERIABase_Click(object sender, EventArgs e)
         {
+            ReadTcp(txtSYTERIABaseEthernetIPAddress.Text);
         }
 
         private void miTestFindMac_Click(object sender, EventArgs e)
         {
+            Scanner.StartFindMac(txtSYTERIABaseEthernetMACAddress.Text);
         }
 
         private void miTestLocalIp_Click(object sender, EventArgs e)
         {
+            Log.Append(NetParser.GetLocalAddresses());
         }
         #endregion
 
@@ -1913,6 +1919,7 @@ namespace LorriRel
             Settings.Default.SYTERIABaseBayNumber = (UInt16)GetSelection(cboRNSBayNumber);
             Settings.Default.IpAddress = txtSYTERIABaseEthernetIPAddress.Text;
             Settings.Default.SubnetMask = txtSYTERIABaseEthernetSubnet.Text;
+            Settings.Default.MacAddress = txtSYTERIABaseEthernetMACAddress.Text;
             Settings.Default.SelectedNICIpAddress = SelectedAdapter;
 
             Settings.Default.Save();
@@ -2503,7 +2510,7 @@ namespace LorriRel
 
         private void btnSYTERIABaseSetSYTERIADefaults_Click(object sender, EventArgs e)
         {
-            
+            WriteTcpNetworkSettings(true);
         }
 
         private void cboSYTERIARemoteSYTERIABase_SelectedIndexChanged(object sender, EventArgs e)
