@@ -28,6 +28,7 @@ namespace LorriRel.ModbusRTU
         private Timer m_tmrReply;
         private int m_nTimeout = 1000;
         private int m_nSeq;                 // counts the requests, so a stale timer is ignored
+        private volatile bool m_bOpen;      // events that come in after Close are dropped
         private byte[] m_arrRequest;        // the PDU awaiting its reply, null when none
         private byte m_nCmdId;
 
@@ -50,18 +51,21 @@ namespace LorriRel.ModbusRTU
         {
             try
             {
+                m_bOpen = true;
                 m_Llc.Open(sIpAddress);
                 return true;
             }
             catch (Exception e)
             {
                 Console.WriteLine("ModbusRtu.Open: " + e.Message);
+                m_bOpen = false;
                 return false;
             }
         }
 
         public void Close()
         {
+            m_bOpen = false;
             TakeRequest(out byte nCmdId);
             m_Llc.Close();
         }
@@ -88,6 +92,8 @@ namespace LorriRel.ModbusRTU
         {
             lock (m_Lock)
             {
+                if (!m_bOpen)
+                    return;
                 int nSeq = ++m_nSeq;
                 m_arrRequest = arrPdu;
                 m_nCmdId = nCmdId;
@@ -124,6 +130,8 @@ namespace LorriRel.ModbusRTU
         private void LlcEventHandler(object sender, ModbusLlcEventArgs e)
         {
             byte nCmdId;
+            if (!m_bOpen)
+                return;
             switch (e.nEvent)
             {
                 case ModbusRtuLlcEvent.ReceivedMsg:
