@@ -371,11 +371,13 @@ namespace LorriRel
             // Hide the locked label
             lblSYTERIABaseLocked.Visible = false;
 
-            // Should we show the test menu?
+            // Should we show the test menu and the online demo item?
             if (bDebugMode)
             {
                 miTest.Visible = true;
                 miTest.Enabled = true;
+                miHelpAddOnlineDemoToSearch.Visible = true;
+                miHelpAddOnlineDemoToSearch.Enabled = true;
             }
 
             tvDriveScannerDriveNodes.Nodes.Clear();
@@ -2407,8 +2409,16 @@ namespace LorriRel
             DriveScanner.SetTimeout(GetSelection(cboDriveScannerTimeout));
         }
 
+        private DataGridViewRow rowSelectionHandled;
         private void grdResults_SelectionChanged(object sender, EventArgs e)
         {
+            // Mono raises SelectionChanged twice for one click on another row (for the row, then
+            // for its cells). The second would start a second read of the same base while the
+            // first runs, so a row already handled is passed over.
+            DataGridViewRow row = grdResults.SelectedRows.Count > 0 ? grdResults.SelectedRows[0] : null;
+            if (row != null && row == rowSelectionHandled)
+                return;
+            rowSelectionHandled = row;
             UpdateGridSelections();
         }
 
