@@ -23,7 +23,7 @@ namespace LorriRel.ModbusRTU
         private const byte FC_EXCEPTION = 0x80;
         private const byte REFTYPE_GENERAL = 6;
 
-        private readonly ModbusRtuOverTcpLlc m_Llc;
+        private ModbusRtuOverTcpLlc m_Llc;  // a new link for each Open, so a closed one cannot act on the next
         private readonly object m_Lock = new object();
         private Timer m_tmrReply;
         private int m_nTimeout = 1000;
@@ -33,12 +33,6 @@ namespace LorriRel.ModbusRTU
         private byte m_nCmdId;
 
         public event ModbusAppLayerEventHandler OnEvent;
-
-        public ModbusRtu()
-        {
-            m_Llc = new ModbusRtuOverTcpLlc();
-            m_Llc.OnEvent += LlcEventHandler;
-        }
 
         /* The reply time of the requests sent from now on */
         public void SetTimeout(int nMilliseconds)
@@ -52,6 +46,8 @@ namespace LorriRel.ModbusRTU
             try
             {
                 m_bOpen = true;
+                m_Llc = new ModbusRtuOverTcpLlc();
+                m_Llc.OnEvent += LlcEventHandler;
                 m_Llc.Open(sIpAddress);
                 return true;
             }
@@ -67,7 +63,7 @@ namespace LorriRel.ModbusRTU
         {
             m_bOpen = false;
             TakeRequest(out byte nCmdId);
-            m_Llc.Close();
+            m_Llc?.Close();
         }
 
         /* Diagnostics, sub-function 0 (return query data): the slave echoes the request */
@@ -130,7 +126,7 @@ namespace LorriRel.ModbusRTU
         private void LlcEventHandler(object sender, ModbusLlcEventArgs e)
         {
             byte nCmdId;
-            if (!m_bOpen)
+            if (!m_bOpen || sender != m_Llc)
                 return;
             switch (e.nEvent)
             {
