@@ -502,9 +502,10 @@ namespace LorriRel
 			else
 			{
 				// The TCP open result is not checked here. Success or failure arrives later as a
-				// Connected or ConnectionFailed event.
-				this.m_Protocol.Open(this.m_sIpAddress);
+				// Connected or ConnectionFailed event, which can come before Open has returned,
+				// so the Connecting state is set first.
 				this.ChangeState(SequencerStates.Connecting);
+				this.m_Protocol.Open(this.m_sIpAddress);
 			}
 
 			return true;

@@ -194,8 +194,9 @@ namespace LorriRel.ATCmd
 			}
 			try
 			{
-				((AtCmdTcpLink)m_Llc).Open(sIpAddress);
+				// Idle comes first: the link may report the connection before Open returns
 				ChangeState(AtCmdTxState.Idle);
+				((AtCmdTcpLink)m_Llc).Open(sIpAddress);
 			}
 			catch (Exception)
 			{
