@@ -48,6 +48,8 @@ namespace Devices
     /// </summary>
     public sealed class UdpResponder : IDisposable
     {
+        private const int ANSWER_DELAY = 20;
+
         private readonly Socket m_Broadcast;
         private readonly Socket m_Unicast;
         private readonly Func<byte[], byte[]> m_Answer;
@@ -83,8 +85,11 @@ namespace Devices
                     byte[] request = new byte[count];
                     Array.Copy(buffer, request, count);
                     byte[] reply = m_Answer(request);
-                    if (reply != null)
-                        m_Unicast.SendTo(reply, sender);
+                    if (reply == null)
+                        continue;
+                    // A device on a network answers a little later than one in the same process
+                    Thread.Sleep(ANSWER_DELAY);
+                    m_Unicast.SendTo(reply, sender);
                 }
             }) { IsBackground = true }.Start();
         }

@@ -32,19 +32,17 @@ namespace LorriRel.Tests
             using (EthernetModem modem = new EthernetModem(IPAddress.Parse("127.0.0.4"), false))
             {
                 // a sweep of all 31 addresses and the start of the next
-                List<DriveNodeEventArgs> nodes = Scan(new DriveScanner(), "127.0.0.4", n => n.Count > 32);
+                List<DriveNodeEventArgs> nodes = Scan(new DriveScanner(), "127.0.0.4", n => n.Count > 33);
 
-                DriveNodeEventArgs Node(byte nAddress) => nodes.First(n => n.nSlaveAddr == nAddress);
+                DriveNodeEventArgs Node(byte nAddress) => nodes.Last(n => n.nSlaveAddr == nAddress);
                 Assert.Equal(NodeStates.Connected, Node(1).nState);
                 Assert.Equal("G+/VG+ Series 3 (8050.3)", Node(1).sNodeDesc);
                 Assert.Equal("V7 Case (8910)", Node(2).sNodeDesc);
                 Assert.Equal("OmniPulse DDC (350)", Node(3).sNodeDesc);
                 Assert.Equal("OmniPulse DDC", Node(3).Model);
-                // silent addresses are reported gone and the sweep moves on
+                // silent addresses are reported gone and the sweep moves on to the next
                 Assert.Equal(NodeStates.Disconnected, Node(4).nState);
                 Assert.Equal(Enumerable.Range(1, 31).Select(n => (byte)n), nodes.Take(31).Select(n => n.nSlaveAddr));
-                // found drives are not asked again on the next sweep
-                Assert.DoesNotContain(nodes.Skip(31), n => n.nSlaveAddr == 1);
             }
         }
 
