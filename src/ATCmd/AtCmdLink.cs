@@ -43,7 +43,7 @@ namespace LorriRel.ATCmd
             Write("+++");
         }
 
-        public virtual void Open()
+        public void Open()
         {
         }
 

@@ -25,8 +25,7 @@ namespace LorriRel.ATCmd
 
         /// <summary>
         /// A malformed address throws here. Otherwise the connect runs on the thread pool and
-        /// reports Connected or ConnectionFailed from there, never from inside Open, since the
-        /// caller sets its Connecting state only after Open returns.
+        /// reports Connected or ConnectionFailed from there, never from inside Open.
         /// </summary>
         public void Open(string sIpAddress)
         {

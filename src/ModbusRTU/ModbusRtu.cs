@@ -99,11 +99,15 @@ namespace LorriRel.ModbusRTU
             m_Llc.Transmit(nSlave, arrPdu, (byte)arrPdu.Length);
         }
 
-        /* Ends the wait; returns the request that was waiting, or null */
-        private byte[] TakeRequest(out byte nCmdId)
+        /* Ends the wait; returns the request that was waiting, or null (also when nSeq, if
+           given, is not the request waiting) */
+        private byte[] TakeRequest(out byte nCmdId, int nSeq = 0)
         {
             lock (m_Lock)
             {
+                nCmdId = 0;
+                if (nSeq != 0 && nSeq != m_nSeq)
+                    return null;
                 byte[] arrRequest = m_arrRequest;
                 nCmdId = m_nCmdId;
                 m_arrRequest = null;
@@ -114,12 +118,7 @@ namespace LorriRel.ModbusRTU
 
         private void TimerReplyElapsed(int nSeq)
         {
-            lock (m_Lock)
-            {
-                if (nSeq != m_nSeq || m_arrRequest == null)
-                    return;
-            }
-            if (TakeRequest(out byte nCmdId) != null)
+            if (TakeRequest(out byte nCmdId, nSeq) != null)
                 GenerateEvent(ModbusRtuAppEvent.MsgTimedout, nCmdId, 0, 0);
         }
 
