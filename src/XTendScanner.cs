@@ -587,14 +587,13 @@ namespace LorriRel
                         m_LinkBody(CoboxPhyEvent.SockRxData, m_rxBuffer[i]);
                     }
 
-                    // Another receive is posted only if more data is already queued. Otherwise the
-                    // socket is closed, and replies that arrive later in the scan window are not
-                    // read.
+                    // Another receive is posted while the operation runs, so replies that arrive
+                    // later in the scan window are read too. Once it has ended the socket is closed.
                     available = pSock.Available;
 
                     Console.WriteLine("Received Data Available 2: {0}", available);
 
-                    if (available > 0)
+                    if (m_nOp != ScannerOp.Idle)
                     {
                         m_sockBroadcast.BeginReceiveFrom(
                                 m_rxBuffer, 0, m_rxBuffer.Length,

@@ -53,10 +53,13 @@ namespace Devices
         private readonly Socket m_Broadcast;
         private readonly Socket m_Unicast;
         private readonly Func<byte[], byte[]> m_Answer;
+        private readonly int m_Delay;
 
         public UdpResponder(IPAddress address, int port, Func<byte[], byte[]> answer)
         {
             m_Answer = answer;
+            // Devices on a network answer one after another, not all at once
+            m_Delay = ANSWER_DELAY + 10 * (address.GetAddressBytes()[3] % 10);
             m_Broadcast = Bind(IPAddress.Any, port);
             m_Unicast = Bind(address, port);
             Listen(m_Broadcast);
@@ -87,8 +90,7 @@ namespace Devices
                     byte[] reply = m_Answer(request);
                     if (reply == null)
                         continue;
-                    // A device on a network answers a little later than one in the same process
-                    Thread.Sleep(ANSWER_DELAY);
+                    Thread.Sleep(m_Delay);
                     m_Unicast.SendTo(reply, sender);
                 }
             }) { IsBackground = true }.Start();
