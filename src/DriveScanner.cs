@@ -144,15 +144,16 @@ namespace LorriRel
             // Clear Nodes
             m_ClearNodes();
 
-            if (!m_Protocol.Open(sIpAddress))
-            {
-                return false;
-            }
-
             m_nActiveSlaveAddr = SLAVEADDR_LL;
             // No request is sent here. The scan begins when the protocol raises Connected, which
-            // moves the state to Loopback.
+            // moves the state to Loopback. That can come before Open returns, so the state is set first.
             m_ChangeState(SequencerStates.AwaitingConnStatus);
+
+            if (!m_Protocol.Open(sIpAddress))
+            {
+                m_ChangeState(SequencerStates.Idle);
+                return false;
+            }
 
             return true;
         }

@@ -31,7 +31,7 @@ for n in 2 3 4 5 6 7 8; do ip -n $dev addr add 10.10.0.$n/24 dev veth-dev; done
 ip -n $dev link set lo up
 ip -n $dev link set veth-dev up
 
-mkfifo "$lab/devices.in"
+[ -p "$lab/devices.in" ] || mkfifo "$lab/devices.in"
 exec 3<>"$lab/devices.in"
 ip netns exec $dev mono "$top/stubs/Devices/bin/Debug/net48/Devices.exe" xbee=10.10.0.2 xtend=10.10.0.3 \
     modem=10.10.0.4 echo=10.10.0.5 card=10.10.0.6 tsw=10.10.0.7 radio=10.10.0.8 <&3 &

@@ -31,10 +31,10 @@ namespace LorriRel.Tests
         {
             using (EthernetModem modem = new EthernetModem(IPAddress.Parse("127.0.0.4"), false))
             {
-                // a sweep of all 31 addresses and the start of the next
+                // the first sweep of all 31 addresses finds each drive
                 List<DriveNodeEventArgs> nodes = Scan(new DriveScanner(), "127.0.0.4", n => n.Count > 33);
 
-                DriveNodeEventArgs Node(byte nAddress) => nodes.Last(n => n.nSlaveAddr == nAddress);
+                DriveNodeEventArgs Node(byte nAddress) => nodes.First(n => n.nSlaveAddr == nAddress);
                 Assert.Equal(NodeStates.Connected, Node(1).nState);
                 Assert.Equal("G+/VG+ Series 3 (8050.3)", Node(1).sNodeDesc);
                 Assert.Equal("V7 Case (8910)", Node(2).sNodeDesc);
