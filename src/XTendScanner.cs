@@ -307,10 +307,10 @@ namespace LorriRel
             try
             {
                 m_InitUdpSock();
-                // The reply is not parsed into a completion event, so this operation always ends
-                // with IPSetTimedout after 2.5 s.
+                // No reply to IP-SETUP is parsed, so the operation ends with IPSetCompleted once
+                // the frame has been sent.
                 m_sockBroadcast.SendTo(pBuffer, new IPEndPoint(IPAddress.Broadcast, SCAN_PORT));
-                m_TimerStart(m_tmrScan, SCAN_TIME);
+                m_GenerateFinalEvent(ScannerEvent.IPSetCompleted);
             }
             catch (Exception e)
             {

@@ -695,8 +695,8 @@ namespace LorriRel
                 Console.WriteLine("Setting Ethernet Settings:\n  IP Address: {0}\n  Subnet Mask: {1}\n  Gateway: {2}\n",
                     sDestIp, sDestMask, sDestGateway);
                 // An unknown MAC falls back to a scanner-driven assignment that gets only the MAC
-                // and IP. That path returns false even though a request was started, and its
-                // result arrives as IPSetCompleted or IPSetTimedout.
+                // and IP. That path returns false even though a request was started, and
+                // IPSetCompleted follows once its frame has been sent.
                 if (device != null)
                     bRet = device.AssignIP(sDestIp, sDestMask, sDestGateway);
                 else

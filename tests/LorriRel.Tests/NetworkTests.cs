@@ -129,8 +129,8 @@ namespace LorriRel.Tests
             using (EthernetModem other = new EthernetModem(IPAddress.Parse("127.0.0.5"), true))
             {
                 XTendScanner scanner = new XTendScanner("127.0.0.1");
-                Assert.Equal(ScannerEvent.IPSetTimedout, Await(scanner, () => scanner.StartAssignIp(Role.MacText(modem.Mac), "127.0.0.44")));
-                Assert.Equal(IPAddress.Parse("127.0.0.44"), modem.RecordAddress);
+                Assert.Equal(ScannerEvent.IPSetCompleted, Await(scanner, () => scanner.StartAssignIp(Role.MacText(modem.Mac), "127.0.0.44")));
+                Assert.True(Helpers.WaitFor(() => modem.RecordAddress.Equals(IPAddress.Parse("127.0.0.44")), 5000));
                 Assert.Equal(IPAddress.Parse("127.0.0.5"), other.RecordAddress);
             }
         }
