@@ -341,7 +341,7 @@ namespace LorriRel.ModbusRTU {
                         m_Sock.Close();
                         m_Sock = null;
                     }
-                    m_GenerateEvent(ModbusRtuLlcEvent.SocketClosure);
+                    m_GenerateEvent(ModbusRtuLlcEvent.ConnectionClosedByDevice);
                 }
             } catch (Exception ex) {
                 Console.WriteLine(string.Format("ModbusRtuOverTcpLlc.ReceivedData: {0} {1}",m_sRemoteIpAddress, ex));

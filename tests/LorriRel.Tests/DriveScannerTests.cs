@@ -60,6 +60,27 @@ namespace LorriRel.Tests
         }
 
         [Fact]
+        public void ModemThatClosesTheConnectionMidScanIsReported()
+        {
+            DriveScanner scanner = new DriveScanner();
+            List<DriveScanEvent> events = new List<DriveScanEvent>();
+            scanner.OnEvent += (sender, e) => { lock (events) events.Add(e.nEvent); };
+            using (EthernetModem modem = new EthernetModem(IPAddress.Parse("127.0.0.4"), false))
+            {
+                Assert.True(scanner.Start("127.0.0.4"));
+                Assert.True(Helpers.WaitFor(() => { lock (events) return events.Contains(DriveScanEvent.ConnectSucceeded); }, 5000));
+            }
+            try
+            {
+                Assert.True(Helpers.WaitFor(() => { lock (events) return events.Contains(DriveScanEvent.ConnectionClosedByDevice); }, 5000));
+            }
+            finally
+            {
+                scanner.Stop();
+            }
+        }
+
+        [Fact]
         public void RefusedConnectionAndBadAddressAreReported()
         {
             DriveScanner scanner = new DriveScanner();
