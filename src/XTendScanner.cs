@@ -1609,14 +1609,6 @@ namespace LorriRel
                     m_Dict.Add(sMac, m_Devices.Count);
                     m_Devices.Add(new EthernetDevice(sVersion, sMac, sType, sIPAddr, sIPMask, sIPGateway, isLocal));
                     break;
-
-                case ScannerOp.FindingMac:
-                    if (string.Compare(m_sMacFind, sMac, true) == 0)
-                    {
-                        m_sIpFind = sIPAddr;
-                        m_GenerateFinalEvent(ScannerEvent.FindMacCompleted);
-                    }
-                    break;
             }
         }
 

@@ -60,10 +60,7 @@ namespace LorriRel.ModbusRTU
     /// Event handling delegate
     /// </summary>
     public delegate void ModbusLlcEventHandler(object sender, ModbusLlcEventArgs e);
-}
 
-namespace LorriRel.ModbusRTU
-{
     /// <summary>
     /// A link layer event; a received message carries its PDU (function code onwards, no address
     /// or CRC) and the number of PDU bytes.
