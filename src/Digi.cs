@@ -324,7 +324,9 @@ namespace LorriRel
                 {
                     // With getResponse false the response is never read, so the request may finish
                     // only after this method returns.
-                    WebResponse response = _httpPost.GetResponse();
+                    // Got on a thread-pool thread, which has no synchronization context: called on
+                    // the UI thread, Mono's GetResponse was seen to freeze the window now and then.
+                    WebResponse response = System.Threading.Tasks.Task.Run(() => _httpPost.GetResponse()).Result;
                     Console.WriteLine(((HttpWebResponse)response).StatusDescription);
                     Console.WriteLine(((HttpWebResponse)response).StatusCode);
                     if (((HttpWebResponse)response).StatusCode == HttpStatusCode.OK)

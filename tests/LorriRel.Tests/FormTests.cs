@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Threading;
 using System.Windows.Forms;
 using Devices;
 using LorriRel.Properties;
@@ -137,8 +138,18 @@ namespace LorriRel.Tests
                 Assert.True(Helpers.WaitFor(() => Helpers.Field<DataGridView>(form, "grdResults").Rows.Count == 1));
                 Helpers.Field<Control>(form, "txtSYTERIABaseEthernetMACAddress").Text = Role.MacText(gateway.Mac);
 
-                Helpers.CloseDialogs(() => Helpers.Click(form, "btnSYTERIABaseSetSYTERIADefaults_Click"));
-
+                // pressed with the synchronization context that the program's UI thread has
+                SynchronizationContext previous = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                try
+                {
+                    string sText = string.Join(" ", Helpers.CloseDialogs(() => Helpers.Click(form, "btnSYTERIABaseSetSYTERIADefaults_Click")));
+                    Assert.Contains("Set IP Address was successful", sText);
+                }
+                finally
+                {
+                    SynchronizationContext.SetSynchronizationContext(previous);
+                }
                 Assert.Equal(IPAddress.Parse("169.254.1.100"), gateway.Address);
                 Assert.Equal(IPAddress.Parse("255.0.0.0"), gateway.Mask);
                 form.Close();
