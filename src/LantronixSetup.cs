@@ -127,7 +127,7 @@ namespace LorriRel
         
         /// <summary>
         /// Same parse rules as IpAddress: exactly four decimal parts from 0 to 255, or the value is
-        /// ignored.
+        /// ignored. The record holds the mask as its number of host bits (see SetData).
         /// </summary>
         public string SubnetMask
         {
@@ -150,6 +150,12 @@ namespace LorriRel
                             {
                                 m_arrSubnet[i] = arrTemp[i];
                             }
+                            UInt32 nMask = (UInt32)(arrTemp[0] << 24 | arrTemp[1] << 16 | arrTemp[2] << 8 | arrTemp[3]);
+                            m_nSubnetBits = 0;
+                            while (nMask != 0 && (nMask & (1u << m_nSubnetBits)) == 0)
+                            {
+                                m_nSubnetBits++;
+                            }
                         }
                     }
                     catch (Exception ex)
@@ -168,7 +174,7 @@ namespace LorriRel
             get { return string.Format("{0}.{1}.{2}.{3}", m_arrGatewayIp[0], m_arrGatewayIp[1], m_arrGatewayIp[2], m_arrGatewayIp[3]); }
             set
             {
-                if (SubnetMask != value)
+                if (Gateway != value)
                 {
                     try
                     {
@@ -212,6 +218,13 @@ namespace LorriRel
             m_nReserved1 = arrData[nIndex++];
             m_nFlag = arrData[nIndex++];
             m_nSubnetBits = arrData[nIndex++];
+            // The mask is held as its number of host bits: 8 is 255.255.255.0, and 0 (the device's
+            // default) reads as 0.0.0.0.
+            UInt32 nMask = (m_nSubnetBits == 0 || m_nSubnetBits >= 32) ? 0 : UInt32.MaxValue << m_nSubnetBits;
+            for (int i = 0; i < 4; i++)
+            {
+                m_arrSubnet[i] = (Byte)(nMask >> (24 - 8 * i));
+            }
             m_nTcpKeepAlive = arrData[nIndex++];
             for (int i = 0; i < 4; i++)
             {
@@ -233,8 +246,8 @@ namespace LorriRel
         }
 
         /// <summary>
-        /// The header is written starting at nOffset. The channels and the DHCP name are written at
-        /// their fixed absolute indices.
+        /// The record is written starting at nOffset, the channels and the DHCP name at their fixed
+        /// indices from there.
         /// </summary>
         public void GetData(Byte[] arrDest, Byte nOffset)
         {
@@ -257,9 +270,9 @@ namespace LorriRel
             {
                 arrDest[nIndex++] = m_arrGatewayIp[i];
             }
-            m_Channel1.GetData(arrDest, INDEX_CHANNEL1);
-            m_Channel2.GetData(arrDest, INDEX_CHANNEL2);
-            nIndex = INDEX_DHCPNAME;
+            m_Channel1.GetData(arrDest, (Byte)(nOffset + INDEX_CHANNEL1));
+            m_Channel2.GetData(arrDest, (Byte)(nOffset + INDEX_CHANNEL2));
+            nIndex = nOffset + INDEX_DHCPNAME;
             for (int i = 0; i < 8; i++)
             {
                 arrDest[nIndex++] = m_arrDHCPName[i];

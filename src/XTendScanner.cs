@@ -182,9 +182,8 @@ namespace LorriRel
         }
 
         /// <summary>
-        /// The return value only means the scan was started. Socket errors are written to the
-        /// console, and the timer still runs (if it was reached), so the caller ends with
-        /// ScanCompleted or no event at all.
+        /// True means the scan was started and ends with ScanCompleted. A socket error is written
+        /// to the console and ends the scan at once: false is returned and no event follows.
         /// </summary>
         public bool StartScan()
         {
@@ -223,6 +222,9 @@ namespace LorriRel
             {
                 Console.WriteLine("Something happened unexpectedly!!!! Restart!!!");
                 Console.WriteLine(e.ToString());
+                m_nOp = ScannerOp.Idle;
+                m_sockBroadcast?.Close();
+                return false;
             }
 
             return true;
@@ -263,6 +265,9 @@ namespace LorriRel
             {
                 Console.WriteLine("Opps something went wrong trying to get the MAC address!");
                 Console.WriteLine(e.ToString());
+                m_nOp = ScannerOp.Idle;
+                m_sockBroadcast?.Close();
+                return false;
             }
 
             return true;
@@ -316,6 +321,9 @@ namespace LorriRel
             {
                 Console.WriteLine("Opps something went wrong trying to set the IP Address!");
                 Console.WriteLine(e.ToString());
+                m_nOp = ScannerOp.Idle;
+                m_sockBroadcast?.Close();
+                return false;
             }
 
             return true;
@@ -341,7 +349,7 @@ namespace LorriRel
                 if (deviceDigiX2D != null) // This is a Digi X2D device
                 {
                     // The Digi reply is parsed by the same discovery handler. With m_nOp as
-                    // ReadingSettings, that handler only adds nothing and returns 0.
+                    // ReadingSettings, that handler takes the addresses it reports and ends the read.
                     int txCnt = m_sockBroadcast.SendTo(x2dScan, new IPEndPoint(IPAddress.Parse(sIP), DIGI_X2_UDP_PORT));
 
                     m_TimerStart(m_tmrScan, SCAN_TIME);
@@ -379,6 +387,9 @@ namespace LorriRel
             {
                 Console.WriteLine("Opps something went wrong trying to read the settings!");
                 Console.WriteLine(e.ToString());
+                m_nOp = ScannerOp.Idle;
+                m_sockBroadcast?.Close();
+                return false;
             }
 
             return true;
@@ -432,6 +443,9 @@ namespace LorriRel
             {
                 Console.WriteLine("Something went wrong trying to write settings!");
                 Console.WriteLine(e.ToString());
+                m_nOp = ScannerOp.Idle;
+                m_sockBroadcast?.Close();
+                return false;
             }
 
             return true;
@@ -880,9 +894,9 @@ namespace LorriRel
 
             Console.WriteLine("Receive Query Anaser:");
 
-            // A device counts as local if it shares the subnet of any address on any interface
-            // that has a gateway. The mask reported is the one from the last address checked, so a
-            // later non-matching address resets it to the default.
+            // A device counts as local if it shares the subnet of any IPv4 address on any interface
+            // that has a gateway. The mask reported is that address's mask, or the default when
+            // none matches.
             foreach (NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces())
             {
                 IPInterfaceProperties properties = nic.GetIPProperties();
@@ -895,7 +909,7 @@ namespace LorriRel
 
                         foreach (UnicastIPAddressInformation ip in properties.UnicastAddresses)
                         {
-                            if (ip.IPv4Mask != null)
+                            if (ip.Address.AddressFamily == AddressFamily.InterNetwork && ip.IPv4Mask != null)
                             {
                                 Console.WriteLine("Host: {0} (Mask: {1})", ip.Address, ip.IPv4Mask);
 
@@ -923,8 +937,6 @@ namespace LorriRel
                                 else
                                 {
                                     Console.WriteLine(m_sActiveHost + " - Device isn't Local");
-
-                                    sMask = Default.SubNet;
                                 }
                             }
                         }
@@ -1044,7 +1056,7 @@ namespace LorriRel
 
                         foreach (UnicastIPAddressInformation ip in properties.UnicastAddresses)
                         {
-                            if (ip.IPv4Mask != null)
+                            if (ip.Address.AddressFamily == AddressFamily.InterNetwork && ip.IPv4Mask != null)
                             {
                                 Console.WriteLine("\nHost: {0} (Mask: {1})", ip.Address, ip.IPv4Mask);
 
@@ -1069,8 +1081,6 @@ namespace LorriRel
                                 else
                                 {
                                     Console.WriteLine(m_sActiveHost + " - Device isn't Local");
-
-                                    sMask = Default.SubNet;
                                 }
                             }
                         }
@@ -1125,8 +1135,9 @@ namespace LorriRel
         }
 
         /// <summary>
-        /// Returns 1 if the reply was added as an XTend or XBee, or matched the MAC being searched
-        /// for. It returns 0 otherwise, including for duplicates and for types other than X2D.
+        /// Returns 1 if the reply was added as an XTend or XBee, matched the MAC being searched
+        /// for, or answered a settings read. It returns 0 otherwise, including for duplicates and
+        /// for types other than X2D.
         /// </summary>
         private int m_ReceiveDigiX2DQueryAnswer()
         {
@@ -1336,6 +1347,14 @@ namespace LorriRel
                         m_GenerateFinalEvent(ScannerEvent.FindMacCompleted);
                         retVal = 1;
                     }
+                    break;
+
+                case ScannerOp.ReadingSettings:
+                    m_sNetIpAddress = sIPAddr;
+                    m_sNetMask = sIPMask;
+                    m_sDefaultGateway = sIPGateway;
+                    m_GenerateFinalEvent(ScannerEvent.ReadSettingsCompleted);
+                    retVal = 1;
                     break;
 
                 default:
@@ -1613,8 +1632,8 @@ namespace LorriRel
         }
 
         /// <summary>
-        /// Any reply counts as present, since the status string is never null. False comes only
-        /// from an exception such as a failed name lookup.
+        /// Only a successful echo counts as present. A timeout, an unreachable host or an exception
+        /// such as a failed name lookup gives false.
         /// </summary>
         public bool OnlineDemoExists(string url)
         {
@@ -1623,7 +1642,7 @@ namespace LorriRel
                 Ping pingSender = new Ping();
                 PingReply reply = pingSender.Send(url);
 
-                if (reply.Status.ToString() != null)
+                if (reply.Status == IPStatus.Success)
                 {
                     return true;
                 }
@@ -1641,13 +1660,13 @@ namespace LorriRel
         }
 
         /// <summary>
-        /// Runs when the full 122-byte config answer is in. The whole PDU, header included, goes to
-        /// the setup record, and its IP, mask and gateway are then exposed through the public
-        /// properties.
+        /// Runs when the full 122-byte config answer is in. The 120 bytes after its two header
+        /// bytes (0x00 and the function code) go to the setup record, and its IP, mask and gateway
+        /// are then exposed through the public properties.
         /// </summary>
         private void m_ReceiveSettings()
         {
-            m_Settings.SetData(m_arrPdu);
+            m_Settings.SetData(m_arrPdu.Skip(2).ToArray());
 
             m_sNetIpAddress = m_Settings.IpAddress;
             m_sNetMask = m_Settings.SubnetMask;
@@ -1701,10 +1720,8 @@ namespace LorriRel
             // fires on close then sees Idle and returns before EndReceiveFrom.
             m_nOp = ScannerOp.Idle;
 
-            if (m_sockBroadcast != null)
-            {
-                m_sockBroadcast.Close();
-            }
+            // Read once: the receive callback may set the field to null meanwhile.
+            m_sockBroadcast?.Close();
 
             // Timeout is the normal end of a scan, so Scanning reports ScanCompleted. All other
             // operations report a timeout.
@@ -1746,10 +1763,7 @@ namespace LorriRel
             m_nOp = ScannerOp.Idle;
             m_TimerStop(m_tmrScan);
 
-            if (m_sockBroadcast != null)
-            {
-                m_sockBroadcast.Close();
-            }
+            m_sockBroadcast?.Close();
 
             m_GenerateEvent(nEvent);
         }

@@ -1736,7 +1736,10 @@ namespace LorriRel
                 Cursor = Cursors.WaitCursor;
                 ChangeState(OperationStates.Scanning);
                 UpdateEnables(true);
-                Scanner.StartScan();
+                if (!Scanner.StartScan())
+                {
+                    Stop();
+                }
             }
         }
 

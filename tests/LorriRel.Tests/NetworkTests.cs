@@ -106,6 +106,44 @@ namespace LorriRel.Tests
         }
 
         [Fact]
+        public void ScannerThatCannotStartEndsAtOnce()
+        {
+            using (new DigiGateway(IPAddress.Parse("127.0.0.2"), DigiModel.XBee))
+            {
+                // no adapter chosen yet, then an address that does not parse
+                XTendScanner scanner = new XTendScanner("No NIC Selected");
+                Assert.False(scanner.StartScan());
+                Assert.False(scanner.ScanIsActive);
+                scanner.LocalHostIpAddress = "127.0.0.1";
+                Assert.False(scanner.StartRead("127.0.0.x"));
+                Assert.False(scanner.ScanIsActive);
+                Assert.Single(Search(scanner));
+            }
+        }
+
+        [Fact]
+        public void SettingsWrittenToAModemAndABasesAddressesAreReadBack()
+        {
+            using (EthernetModem modem = new EthernetModem(IPAddress.Parse("127.0.0.4"), true))
+            using (new DigiGateway(IPAddress.Parse("127.0.0.2"), DigiModel.XBee))
+            {
+                XTendScanner scanner = new XTendScanner("127.0.0.1");
+                Assert.Equal(ScannerEvent.WriteSettingsCompleted, Await(scanner, () => scanner.StartWrite("127.0.0.4", "127.0.0.44", "255.255.0.0", "127.0.0.254", "")));
+                Assert.Equal(IPAddress.Parse("127.0.0.44"), modem.RecordAddress);
+
+                // a new scanner knows nothing of the write: all comes from the modem's record
+                scanner = new XTendScanner("127.0.0.1");
+                Assert.Equal(ScannerEvent.ReadSettingsCompleted, Await(scanner, () => scanner.StartRead("127.0.0.4")));
+                Assert.Equal(new[] { "127.0.0.44", "255.255.0.0", "127.0.0.254" }, new[] { scanner.NetIpAddress, scanner.NetMask, scanner.GatewayAddress });
+
+                // a base found by a search answers with its discovery answer
+                Search(scanner);
+                Assert.Equal(ScannerEvent.ReadSettingsCompleted, Await(scanner, () => scanner.StartRead("127.0.0.2")));
+                Assert.Equal(new[] { "127.0.0.2", "255.255.255.0", "192.168.1.1" }, new[] { scanner.NetIpAddress, scanner.NetMask, scanner.GatewayAddress });
+            }
+        }
+
+        [Fact]
         public void AssignIpGivesTheBaseItsNewAddress()
         {
             using (DigiGateway gateway = new DigiGateway(IPAddress.Parse("127.0.0.2"), DigiModel.XBee))
