@@ -74,10 +74,11 @@ namespace LorriRel
             try
             {
                 System.Net.Sockets.Socket soTemp = new System.Net.Sockets.Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                m_sockClient = soTemp;
 
                 IPEndPoint endPoint = new IPEndPoint(IPAddress.Parse(sIP), nPort);
                 // The state is set to Idle before the connect completes. A send tick that arrives
-                // before Connected sets m_sockClient reaches the catch in m_Send and reports
+                // before the socket is connected reaches the catch in m_Send and reports
                 // ConnectionFailed.
                 m_ChangeState(WMEState.Idle);
                 soTemp.BeginConnect(endPoint, Connected, soTemp);
@@ -126,13 +127,15 @@ namespace LorriRel
             }
             catch (Exception)
             {
+                Stop();
                 m_GenerateEvent(WmeLoopbackEvent.ConnectionFailed, "");
             }
         }
 
         /// <summary>
-        /// The socket is taken from the async state because m_sockClient is still unset when
-        /// BeginConnect is called.
+        /// The socket is taken from the async state, the one this connect was begun on. After Stop
+        /// it is closed and EndConnect throws, so no receive is posted. The receive posted here is
+        /// the only one outstanding: ReceiveData posts the next.
         /// </summary>
         void Connected(IAsyncResult iar)
         {
@@ -156,7 +159,7 @@ namespace LorriRel
 
         /// <summary>
         /// Any received data counts as a reply, with no check against the sent text. A reply longer
-        /// than 1024 bytes arrives in pieces.
+        /// than 1024 bytes arrives in pieces. Zero bytes mean the device closed the connection.
         /// </summary>
         void ReceiveData(IAsyncResult iar)
         {
@@ -166,11 +169,18 @@ namespace LorriRel
             try
             {
                 int nRxBytes = soTemp.EndReceive(iar);
+                if (nRxBytes == 0)
+                {
+                    Stop();
+                    m_GenerateEvent(WmeLoopbackEvent.ConnectionClosedByDevice);
+                    return;
+                }
                 string strData = Encoding.ASCII.GetString(m_arrRxBuffer, 0, nRxBytes);
                 
                 m_TimerStop(m_tmrReply);
                 m_ChangeState(WMEState.Idle);
                 m_GenerateEvent(WmeLoopbackEvent.ResponseReceived, strData);
+                soTemp.BeginReceive(m_arrRxBuffer, 0, BUFFER_SIZE, SocketFlags.None, ReceiveData, soTemp);
             }
             catch (Exception e)
             {
@@ -181,15 +191,25 @@ namespace LorriRel
         }
 
         /// <summary>
-        /// Each receive is posted after its send completes, and the reply timeout starts at the
-        /// same point.
+        /// The reply timeout starts once the send completes. The receive posted in Connected, or
+        /// after the last reply, takes the reply.
         /// </summary>
         void SendData(IAsyncResult iar)
         {
             Socket remote = (Socket)iar.AsyncState;
-            int nSentBytes = remote.EndSend(iar);
-            remote.BeginReceive(m_arrRxBuffer, 0, BUFFER_SIZE, SocketFlags.None, ReceiveData, remote);
-            m_TimerStart(m_tmrReply, REPLY_TIME);
+            // A send that completes after Stop is dropped here.
+            if (m_nState == WMEState.Closed) { return; }
+            try
+            {
+                int nSentBytes = remote.EndSend(iar);
+                m_TimerStart(m_tmrReply, REPLY_TIME);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("SendData: " + e.Message);
+                Stop();
+                m_GenerateEvent(WmeLoopbackEvent.ConnectionClosedByDevice);
+            }
         }
 
 

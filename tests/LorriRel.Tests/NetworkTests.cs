@@ -203,6 +203,12 @@ namespace LorriRel.Tests
             {
                 Loopback("127.0.0.5", e => e.Any(x => x.nEvent == WmeLoopbackEvent.RequestTimedout));
             }
+            // a plug that closes the connection at once
+            using (new TcpServer(IPAddress.Parse("127.0.0.5"), 14001, s => { }))
+            {
+                List<LoopbackEventArgs> events = Loopback("127.0.0.5", e => e.Any(x => x.nEvent == WmeLoopbackEvent.ConnectionClosedByDevice));
+                Assert.DoesNotContain(events, x => x.nEvent == WmeLoopbackEvent.ResponseReceived);
+            }
             Loopback("127.0.0.9", e => e.Any(x => x.nEvent == WmeLoopbackEvent.ConnectionFailed));
         }
     }
