@@ -131,15 +131,14 @@ namespace LorriRel
 
         public bool Start(string sIpAddress)
         {
-            _address = sIpAddress;
-
             if (m_nState != SequencerStates.Idle)
             {
-                // Calling Start while a scan is running keeps the current sweep and still reports
-                // success. Only the stored address is replaced, so later log lines show the new
-                // address.
+                // Calling Start while a scan is running keeps the current sweep, on its address,
+                // and still reports success.
                 return true;
             }
+
+            _address = sIpAddress;
 
             // Clear Nodes
             m_ClearNodes();
@@ -196,16 +195,18 @@ namespace LorriRel
                     Console.WriteLine("MsgTimedout on " + _address);
                     m_ChangeState(SequencerStates.NodeReadFailed);
                     break;
-                // Closure events are passed on to listeners but leave the state unchanged, so the
-                // sweep only continues if another event arrives.
+                // A closed connection ends the scan as a failed connect does, so a later Start
+                // opens a new one.
                 case ModbusRtuAppEvent.ConnectionClosedByDevice:
                     {
+                        Stop();
                         Console.WriteLine("ConnectionClosedByDevice on " + _address);
                         m_GenerateEvent(DriveScanEvent.ConnectionClosedByDevice);
                     }
                     break;
                 case ModbusRtuAppEvent.SocketClosure:
                     {
+                        Stop();
                         Console.WriteLine("SocketClosure on " + _address);
                         m_GenerateEvent(DriveScanEvent.SocketClosure);
                     }
@@ -259,9 +260,8 @@ namespace LorriRel
         }
 
         /// <summary>
-        /// Identification chain: F7CH, then G5CH, then V1000CH, then A1000CH, then V7, then V7CH,
-        /// then back to V7. A reply that matches no range loops between V7 and V7CH until an error
-        /// or a timeout ends it.
+        /// Identification chain: F7CH, then G5CH, then V1000CH, then A1000CH, then V7, then V7CH.
+        /// A node whose ID matches no range by the end of the chain counts as a failed read.
         /// </summary>
         private void m_ProcessReceiveEvent(ModbusAppEventArgs e)
         {
@@ -344,7 +344,7 @@ namespace LorriRel
                         }
                         else
                         {
-                            m_ChangeState(SequencerStates.QueryV7FlashId);
+                            m_ChangeState(SequencerStates.NodeReadFailed);
                         }
                     }
                     break;

@@ -286,13 +286,14 @@ namespace LorriRel.ModbusRTU {
             // close from one caused by the device.
             m_ChangeState(MbRtuRxStates.Closed);
             if (m_Sock != null) {
+                // A socket that never connected refuses Shutdown; it is closed all the same.
                 try {
                     m_Sock.Shutdown(SocketShutdown.Both);
-                    m_Sock.Close();
-                    m_Sock = null;
                 } catch (Exception ex) {
                     Console.WriteLine(ex.Message);
                 }
+                m_Sock.Close();
+                m_Sock = null;
             }
         }
 

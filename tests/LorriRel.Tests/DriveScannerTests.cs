@@ -31,6 +31,11 @@ namespace LorriRel.Tests
         {
             using (EthernetModem modem = new EthernetModem(IPAddress.Parse("127.0.0.4"), false))
             {
+                // a drive whose IDs match no known kind
+                Drive odd = new Drive { Name = "Odd" };
+                odd.Registers[435] = 1;
+                odd.Registers[298] = 1;
+                modem.Drives.Slaves[4] = odd;
                 // the first sweep of all 31 addresses finds each drive
                 List<DriveNodeEventArgs> nodes = Scan(new DriveScanner(), "127.0.0.4", n => n.Count > 33);
 
@@ -40,7 +45,8 @@ namespace LorriRel.Tests
                 Assert.Equal("V7 Case (8910)", Node(2).sNodeDesc);
                 Assert.Equal("OmniPulse DDC (350)", Node(3).sNodeDesc);
                 Assert.Equal("OmniPulse DDC", Node(3).Model);
-                // silent addresses are reported gone and the sweep moves on to the next
+                // silent addresses and the drive of no known kind are reported gone, and the sweep
+                // moves on to the next
                 Assert.Equal(NodeStates.Disconnected, Node(4).nState);
                 Assert.Equal(Enumerable.Range(1, 31).Select(n => (byte)n), nodes.Take(31).Select(n => n.nSlaveAddr));
             }
@@ -73,6 +79,12 @@ namespace LorriRel.Tests
             try
             {
                 Assert.True(Helpers.WaitFor(() => { lock (events) return events.Contains(DriveScanEvent.ConnectionClosedByDevice); }, 5000));
+                // the scan has ended, so a new Start connects again
+                using (new EthernetModem(IPAddress.Parse("127.0.0.4"), false))
+                {
+                    Assert.True(scanner.Start("127.0.0.4"));
+                    Assert.True(Helpers.WaitFor(() => { lock (events) return events.Count(x => x == DriveScanEvent.ConnectSucceeded) == 2; }, 5000));
+                }
             }
             finally
             {
