@@ -151,7 +151,7 @@ namespace LorriRel
             try
             {
                 Connect();
-                tempReturn = HttpPost(GetXMLString(CommandCode.SET_RAW_TCP_PORT, null), false);
+                tempReturn = HttpPost(GetXMLString(CommandCode.SET_RAW_TCP_PORT, null), true);
                 if (tempReturn == true)
                 {
                     returnValue = tempReturn;
@@ -201,8 +201,10 @@ namespace LorriRel
             _httpPort = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             // Opens a plain TCP socket to port 80 only to check that the device is reachable
             // within 5 seconds. The HTTP request itself goes over a separate connection made by
-            // WebRequest, so this socket carries no data.
-            if(!_httpPort.BeginConnect(IPAddress, HTTPPORT, null, null).AsyncWaitHandle.WaitOne(5000, true))
+            // WebRequest, so this socket carries no data. A refused connect ends the wait too, so
+            // the socket must also be connected.
+            IAsyncResult connect = _httpPort.BeginConnect(IPAddress, HTTPPORT, null, null);
+            if(!connect.AsyncWaitHandle.WaitOne(5000, true) || !_httpPort.Connected)
             {
                 _httpPort.Close();
                 // Callers catch ApplicationException to show this text, so the exception type must
