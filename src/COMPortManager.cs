@@ -51,13 +51,16 @@ namespace LorriRel
                 // The filter keeps only Plug and Play devices whose caption holds "(COM...)",
                 // matching the pattern ComEntity parses.
                 var query = new ObjectQuery("SELECT * FROM Win32_PnPEntity WHERE Caption LIKE '%(COM%)%'");
-                var searcher = new ManagementObjectSearcher(GetConnectedScope(), query);
-                var comPorts = searcher.Get();
-
-
-                foreach (ManagementObject comPort in comPorts)
+                using (var searcher = new ManagementObjectSearcher(GetConnectedScope(), query))
+                using (var comPorts = searcher.Get())
                 {
-                    comPortEntities.Add(new ComEntity(comPort));
+                    foreach (ManagementObject comPort in comPorts)
+                    {
+                        using (comPort)
+                        {
+                            comPortEntities.Add(new ComEntity(comPort));
+                        }
+                    }
                 }
 
                 comPortEntities.Sort();

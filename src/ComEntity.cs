@@ -34,7 +34,8 @@ namespace LorriRel
             PortName = GetPortNameFromCaption(Caption);
             PortNumber = GetPortNumberFromPortName();
             Description = properties["Description"].Value.ToString();
-            Manufacturer = properties["Manufacturer"].Value.ToString();
+            // A virtual port often reports no manufacturer
+            Manufacturer = properties["Manufacturer"].Value?.ToString();
         }
 
         public string PortName { get; private set; }

@@ -307,16 +307,18 @@ namespace LorriRel
 			}
 			else
 			{
+				// Each write fills a new copy of its preset, so the values set below do not stay in
+				// the presets that later writes and FindSettingsMatch use.
 				if (SettingsSel == ParameterSets.Default)
-					this.m_setWritePtr = this.m_setDefault[1];
+					this.m_setWritePtr = new ParameterSet(ParameterSets.Default, this.m_nType);
 				else if (SettingsSel == ParameterSets.XBeeDefault)
-					this.m_setWritePtr = this.m_setDefault[0];
+					this.m_setWritePtr = new ParameterSet(ParameterSets.XBeeDefault, this.m_nType);
 				else if (SettingsSel == ParameterSets.XBeeCustom)
-					this.m_setWritePtr = this.m_setDefault[0];
+					this.m_setWritePtr = new ParameterSet(ParameterSets.XBeeDefault, this.m_nType);
 				else if (SettingsSel >= ParameterSets.Bay1 && SettingsSel <= ParameterSets.Generic)
-					this.m_setWritePtr = this.m_setBays[1][(ushort)SettingsSel - 1];
+					this.m_setWritePtr = new ParameterSet(SettingsSel, this.m_nType);
 				else if (SettingsSel >= ParameterSets.XBeeNetwork1 && SettingsSel <= ParameterSets.XBeeGeneric)
-					this.m_setWritePtr = this.m_setBays[0][(ushort)SettingsSel - 1 - 20];
+					this.m_setWritePtr = new ParameterSet(SettingsSel, this.m_nType);
 				else
 					return false;
 
@@ -409,16 +411,17 @@ namespace LorriRel
 
 			this.m_sIpAddress				= sIpAddress;
 
+			// A new copy of the preset, as in the serial write
 			if (SettingsSel == ParameterSets.Default)
-				this.m_setWritePtr = this.m_setDefault[1];
+				this.m_setWritePtr = new ParameterSet(ParameterSets.Default, this.m_nType);
 			else if (SettingsSel == ParameterSets.XBeeDefault)
-				this.m_setWritePtr = this.m_setDefault[0];
+				this.m_setWritePtr = new ParameterSet(ParameterSets.XBeeDefault, this.m_nType);
 			else if (SettingsSel == ParameterSets.XBeeCustom)
-				this.m_setWritePtr = this.m_setDefault[0];
+				this.m_setWritePtr = new ParameterSet(ParameterSets.XBeeDefault, this.m_nType);
 			else if (SettingsSel >= ParameterSets.Bay1 && SettingsSel <= ParameterSets.Generic)
-				this.m_setWritePtr = this.m_setBays[1][(ushort)SettingsSel - 1];
+				this.m_setWritePtr = new ParameterSet(SettingsSel, this.m_nType);
 			else if (SettingsSel >= ParameterSets.XBeeNetwork1 && SettingsSel <= ParameterSets.XBeeGeneric)
-				this.m_setWritePtr = this.m_setBays[0][(ushort)SettingsSel - 1 - 20];
+				this.m_setWritePtr = new ParameterSet(SettingsSel, this.m_nType);
 			else
 				return false;
 
@@ -501,11 +504,17 @@ namespace LorriRel
 			}
 			else
 			{
-				// The TCP open result is not checked here. Success or failure arrives later as a
-				// Connected or ConnectionFailed event, which can come before Open has returned,
-				// so the Connecting state is set first.
+				// Success or failure of the connect arrives later as a Connected or
+				// ConnectionFailed event, which can come before Open has returned, so the
+				// Connecting state is set first. Open itself fails only on an address that does
+				// not parse.
 				this.ChangeState(SequencerStates.Connecting);
-				this.m_Protocol.Open(this.m_sIpAddress);
+				if (!this.m_Protocol.Open(this.m_sIpAddress))
+				{
+					this.LastError = this.m_Protocol.LastError;
+					this.ChangeState(SequencerStates.Idle);
+					return false;
+				}
 			}
 
 			return true;
@@ -1008,9 +1017,9 @@ namespace LorriRel
 						{
 							if (this.m_setRead[m_nDeviceType].IsEqualTo(this.m_setBays[m_nDeviceType][c]))
 							{
-								// For XBee, the match is reported as 2001 plus the slot index. For
-								// example, slot 0 gives 2001.
-								SettingsSel = (ParameterSets)(c + 1 + 2000);
+								// For XBee, the match is reported as XBeeNetwork1 plus the slot
+								// index, the preset BeginWrite takes for it.
+								SettingsSel = ParameterSets.XBeeNetwork1 + c;
 								// The first matching bay wins, and the search returns without
 								// checking later bays.
 								return;

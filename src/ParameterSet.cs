@@ -336,13 +336,17 @@ namespace LorriRel
 
             if (m_Set.Count > 0)
             {
-                // The first entry is returned even when it is BD and baud changes are off; only
-                // GetNextWriteID skips BD.
                 sID = m_Set[i].ID;
                 sValue = m_Set[i].Value;
 
                 // The cursor is Int16, so walking past 32767 entries would overflow it.
                 m_nIndex = 1;   //index for next
+
+                // A first entry BD is skipped as GetNextWriteID skips it when baud changes are off
+                if (m_bAllowBaudChange == false && sID == "BD")
+                {
+                    return GetNextWriteID(out sID, out sValue);
+                }
 
                 return true;
             }

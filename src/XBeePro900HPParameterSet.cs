@@ -29,11 +29,13 @@ namespace LorriRel
                     pSet = BuildDefaultParameters();
                     break;
             }
-            // The lists are shared with pSet rather than copied; pSet is not used again.
+            // The lists are shared with pSet rather than copied; pSet is not used again, and its
+            // finalizer must not empty the shared list.
             m_Dict = pSet.m_Dict;
             m_Set = pSet.m_Set;
             m_nIndex = pSet.m_nIndex;
             m_bAllowBaudChange = pSet.m_bAllowBaudChange;
+            GC.SuppressFinalize(pSet);
         }
 
         public XBeePro900HPParameterSet()
@@ -46,8 +48,7 @@ namespace LorriRel
 
         /// <summary>
         /// The finalizer only clears this instance's list. A set built by the typed constructor
-        /// shares its list with a discarded temporary, so when that temporary is finalized the same
-        /// list is emptied.
+        /// shares its list with a discarded temporary, whose finalizer is therefore suppressed.
         /// </summary>
         ~XBeePro900HPParameterSet()
         {
@@ -77,11 +78,11 @@ namespace LorriRel
             AddParameter(pDefaultSet, "SB", "Stop Bits", StopBits.One.ToString(), StopBits.One.ToString(), true);
             AddParameter(pDefaultSet, "D6", "DIO6/RTS", Default.XBee_D6_DIO6_RTS, Default.XBee_D6_DIO6_RTS, true);
             AddParameter(pDefaultSet, "D7", "DIO7/CTS", Default.XBee_D7_DIO7_CTS, Default.XBee_D7_DIO7_CTS, true);
-            AddParameter(pDefaultSet, "PR", "DIO6/RTS", Default.XBee_PR_PullUp_DownResistorEnable, Default.XBee_PR_PullUp_DownResistorEnable, true);
+            AddParameter(pDefaultSet, "PR", "Pull-up/Down Resistor Enable", Default.XBee_PR_PullUp_DownResistorEnable, Default.XBee_PR_PullUp_DownResistorEnable, true);
             AddParameter(pDefaultSet, "VR", "FirmwareVersion", string.Empty, string.Empty, true);
             AddParameter(pDefaultSet, "HV", "Hardware Version", string.Empty, string.Empty, true);
             AddParameter(pDefaultSet, "HS", "Hardware Series", string.Empty, string.Empty, true);
-            AddParameter(pDefaultSet, "DD", "DIO6/RTS", Default.XBee_DD_DeviceTypeIdentifier, Default.XBee_DD_DeviceTypeIdentifier, true);
+            AddParameter(pDefaultSet, "DD", "Device Type Identifier", Default.XBee_DD_DeviceTypeIdentifier, Default.XBee_DD_DeviceTypeIdentifier, true);
             AddParameter(pDefaultSet, "NP", "Maximum Packet Payload Bytes", string.Empty, string.Empty, true);
             AddParameter(pDefaultSet, "CK", "Configuration CRC", string.Empty, string.Empty, true);
             return pDefaultSet;
@@ -106,11 +107,11 @@ namespace LorriRel
             AddParameter(pDefaultSet, "SB", "Stop Bits", StopBits.One.ToString(), StopBits.One.ToString(), true);
             AddParameter(pDefaultSet, "D6", "DIO6/RTS", SYTERIABase.XBee_D6_DIO6_RTS, SYTERIABase.XBee_D6_DIO6_RTS, true);
             AddParameter(pDefaultSet, "D7", "DIO7/CTS", SYTERIABase.XBee_D7_DIO7_CTS, SYTERIABase.XBee_D7_DIO7_CTS, true);
-            AddParameter(pDefaultSet, "PR", "DIO6/RTS", SYTERIABase.XBee_PR_PullUp_DownResistorEnable, SYTERIABase.XBee_PR_PullUp_DownResistorEnable, true);
+            AddParameter(pDefaultSet, "PR", "Pull-up/Down Resistor Enable", SYTERIABase.XBee_PR_PullUp_DownResistorEnable, SYTERIABase.XBee_PR_PullUp_DownResistorEnable, true);
             AddParameter(pDefaultSet, "VR", "FirmwareVersion", string.Empty, string.Empty, true);
             AddParameter(pDefaultSet, "HV", "Hardware Version", string.Empty, string.Empty, true);
             AddParameter(pDefaultSet, "HS", "Hardware Series", string.Empty, string.Empty, true);
-            AddParameter(pDefaultSet, "DD", "DIO6/RTS", SYTERIABase.XBee_DD_DeviceTypeIdentifier, SYTERIABase.XBee_DD_DeviceTypeIdentifier, true);
+            AddParameter(pDefaultSet, "DD", "Device Type Identifier", SYTERIABase.XBee_DD_DeviceTypeIdentifier, SYTERIABase.XBee_DD_DeviceTypeIdentifier, true);
             AddParameter(pDefaultSet, "NP", "Maximum Packet Payload Bytes", string.Empty, string.Empty, true);
             AddParameter(pDefaultSet, "CK", "Configuration CRC", string.Empty, string.Empty, true);            
             return pDefaultSet;
@@ -133,11 +134,11 @@ namespace LorriRel
             AddParameter(pDefaultSet, "SB", "Stop Bits", StopBits.One.ToString(), StopBits.One.ToString(), true);
             AddParameter(pDefaultSet, "D6", "DIO6/RTS", SYTERIARemote.XBee_D6_DIO6_RTS, SYTERIARemote.XBee_D6_DIO6_RTS, true);
             AddParameter(pDefaultSet, "D7", "DIO7/CTS", SYTERIARemote.XBee_D7_DIO7_CTS, SYTERIARemote.XBee_D7_DIO7_CTS, true);
-            AddParameter(pDefaultSet, "PR", "DIO6/RTS", SYTERIARemote.XBee_PR_PullUp_DownResistorEnable, SYTERIARemote.XBee_PR_PullUp_DownResistorEnable, true);
+            AddParameter(pDefaultSet, "PR", "Pull-up/Down Resistor Enable", SYTERIARemote.XBee_PR_PullUp_DownResistorEnable, SYTERIARemote.XBee_PR_PullUp_DownResistorEnable, true);
             AddParameter(pDefaultSet, "VR", "FirmwareVersion", string.Empty, string.Empty, true);
             AddParameter(pDefaultSet, "HV", "Hardware Version", string.Empty, string.Empty, true);
             AddParameter(pDefaultSet, "HS", "Hardware Series", string.Empty, string.Empty, true);
-            AddParameter(pDefaultSet, "DD", "DIO6/RTS", SYTERIARemote.XBee_DD_DeviceTypeIdentifier, SYTERIARemote.XBee_DD_DeviceTypeIdentifier, true);
+            AddParameter(pDefaultSet, "DD", "Device Type Identifier", SYTERIARemote.XBee_DD_DeviceTypeIdentifier, SYTERIARemote.XBee_DD_DeviceTypeIdentifier, true);
             AddParameter(pDefaultSet, "NP", "Maximum Packet Payload Bytes", string.Empty, string.Empty, true);
             AddParameter(pDefaultSet, "CK", "Configuration CRC", string.Empty, string.Empty, true);                        
             return pDefaultSet;

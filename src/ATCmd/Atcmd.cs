@@ -200,7 +200,9 @@ namespace LorriRel.ATCmd
 			}
 			catch (Exception)
 			{
+				// The address does not parse
 				ChangeState(AtCmdTxState.Closed);
+				LastError = JaltadexErrors.CE204;
 				return false;
 			}
 			return true;
@@ -308,8 +310,11 @@ namespace LorriRel.ATCmd
 			if (OnEvent != null)
 			{
 				// Any link event stops the reply timer, so a timeout is not reported after a reply
-				// has arrived. This only happens while a subscriber is attached.
+				// has arrived, and ends the wait, so EnterAtMode can run again. This only happens
+				// while a subscriber is attached.
 				TimerStop(m_tmrReply);                          // Stop the reply timer
+				if (m_nState == AtCmdTxState.WaitingReply)
+					ChangeState(AtCmdTxState.Idle);
 				switch (nEvent)
 				{
 					case AtCmdLlcEvent.ReceivedMsg:

@@ -1,7 +1,8 @@
 // Stand-in for WMI (System.Management), which Mono ships but cannot query. It holds only the
 // members the program calls. Win32_PnPEntity lists one entry per serial link named COM<n> in the
 // working folder (on Linux the file that the program's serial port opens), captioned
-// "<link target> (COM<n>)". A WHERE <property> LIKE '<pattern>' clause filters the entries.
+// "<link target> (COM<n>)"; a link to a pseudo-terminal names no manufacturer. A WHERE <property>
+// LIKE '<pattern>' clause filters the entries.
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -75,12 +76,15 @@ namespace System.Management
         }
     }
 
-    public class ManagementObject
+    /// <summary>Dispose has nothing to release: the entries hold only their properties.</summary>
+    public class ManagementObject : IDisposable
     {
         public PropertyDataCollection Properties { get; } = new PropertyDataCollection();
+
+        public void Dispose() { }
     }
 
-    public class ManagementObjectCollection : IEnumerable
+    public class ManagementObjectCollection : IEnumerable, IDisposable
     {
         private readonly List<ManagementObject> m_Objects;
 
@@ -89,9 +93,11 @@ namespace System.Management
         public int Count => m_Objects.Count;
 
         public IEnumerator GetEnumerator() { return m_Objects.GetEnumerator(); }
+
+        public void Dispose() { }
     }
 
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : IDisposable
     {
         private readonly ObjectQuery m_Query;
 
@@ -116,6 +122,8 @@ namespace System.Management
             return new ManagementObjectCollection(found);
         }
 
+        public void Dispose() { }
+
         private static IEnumerable<ManagementObject> SerialLinks()
         {
             foreach (string path in Directory.GetFiles(Environment.CurrentDirectory, "COM*"))
@@ -128,7 +136,8 @@ namespace System.Management
                 ManagementObject port = new ManagementObject();
                 port.Properties.Add("Caption", string.Format("{0} ({1})", target, name));
                 port.Properties.Add("Description", target);
-                port.Properties.Add("Manufacturer", "Serial link");
+                // A pseudo-terminal is a virtual port: like many of those it names no manufacturer
+                port.Properties.Add("Manufacturer", target.StartsWith("/dev/pts/") ? null : "Serial link");
                 yield return port;
             }
         }

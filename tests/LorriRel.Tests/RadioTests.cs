@@ -77,6 +77,10 @@ namespace LorriRel.Tests
                 Assert.Equal("Base Five", gateway.Radio.Values["NI"]);
                 Assert.Equal("1", gateway.Radio.Values["EE"]);
                 Assert.Equal(KEY, gateway.Radio.Values["KY"]);
+
+                // the same network written again without encryption turns it off
+                Assert.Equal(OperationResults.Successful, Run(module, m => m.BeginWrite("127.0.0.2", ParameterSets.XBeeNetwork5, "", "", false, "")).nResult);
+                Assert.Equal("0", gateway.Radio.Values["EE"]);
             }
         }
 
@@ -94,12 +98,35 @@ namespace LorriRel.Tests
         }
 
         [Fact]
-        public void RefusedTcpConnectionFailsWithCE205()
+        public void BadAddressAndRefusedTcpConnectionFail()
         {
             DigiModule module = new DigiModule(AtCmdLlcType.Tcp) { DeviceType = DigiDeviceType.XBee };
+            // an address that does not parse is refused at once, and the module stays usable
+            Assert.False(module.BeginRead("127.0.0.x"));
+            Assert.Equal(JaltadexErrors.CE204, module.LastError);
             OpEventArgs result = Run(module, m => m.BeginRead("127.0.0.9"));
             Assert.Equal(OperationResults.Failed, result.nResult);
             Assert.Equal(JaltadexErrors.CE205, module.LastError);
+        }
+
+        [Fact]
+        public void WritePassSendsNoBaudUnlessAllowed()
+        {
+            ParameterSet set = new ParameterSet(ParameterSets.XBeeBaudOnly, AtCmdLlcType.Serial);
+            Assert.True(set.GetFirstWriteID(out string sID, out _));
+            Assert.Equal("NB", sID);
+            set.AllowBaudChange = true;
+            Assert.True(set.GetFirstWriteID(out sID, out _));
+            Assert.Equal("BD", sID);
+        }
+
+        [Fact]
+        public void TypedXBeeSetKeepsItsParametersThroughACollection()
+        {
+            XBeePro900HPParameterSet set = new XBeePro900HPParameterSet(XBeeParameterSetTypes.SYTERIABase);
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.Equal(20, set.Count);
         }
 
         [Fact]
