@@ -410,7 +410,8 @@ namespace LorriRel
             UInt16 sPort = (ushort)GetSelection(cboSYTERIARemoteSerialPort);
             int nSerialBaud;
 
-            string sPortName = ((ComboListItem)cboSYTERIARemoteSerialPort.Items[cboSYTERIARemoteSerialPort.SelectedIndex]).ToString();
+            // With no port selected the name is empty and BeginRead reports the missing port.
+            string sPortName = cboSYTERIARemoteSerialPort.SelectedItem?.ToString();
             // The baud rate is looked up by combo position, not by the item's value. The combo is
             // filled from BaudRates minus BdCustom, so that enum's order must match
             // SerialPortBaudRates entry for entry.
@@ -463,10 +464,9 @@ namespace LorriRel
                     string sSerialNumberRaw = txtRNSBaseSerialNumber.Text;
                     // The base serial number is split into a 6-character high part and the
                     // remainder as the low part. For example, "ABCDEF123456" gives "ABCDEF" and
-                    // "123456". Text shorter than 6 characters makes Substring throw
-                    // ArgumentOutOfRangeException.
-                    sSerialNumberHigh = sSerialNumberRaw.Substring(0, 6);
-                    sSerialNumberLow = sSerialNumberRaw.Substring(6);
+                    // "123456". Shorter text is all high part, and an empty one leaves both empty.
+                    sSerialNumberHigh = sSerialNumberRaw.Substring(0, Math.Min(6, sSerialNumberRaw.Length));
+                    sSerialNumberLow = sSerialNumberRaw.Substring(sSerialNumberHigh.Length);
                     Console.WriteLine($"Destination Address:\n  High: {sSerialNumberHigh}\n   Low: {sSerialNumberLow}\n");
                     break;
                 case DigiDeviceType.XTend:
@@ -641,7 +641,7 @@ namespace LorriRel
         {
             if (txtSYTERIABaseEthernetMACAddress.InvokeRequired)
             {
-                VoidCallback d = new VoidCallback(WriteTcp);
+                VoidCallback d = new VoidCallback(ReadTcpNetworkSettings);
                 Invoke(d, new object[] { });
                 return;
             }
@@ -830,7 +830,7 @@ namespace LorriRel
         {
             if (pCombo.InvokeRequired)
             {
-                SetSelCallback d = new SetSelCallback(SetSelection);
+                SetSelCallback d = new SetSelCallback(SetGenericSel);
                 Invoke(d, new object[] { pCombo, nValue });
                 return;
             }
@@ -1304,8 +1304,11 @@ namespace LorriRel
                     sActiveIp = Scanner.FindResult;
                     // nState, set by whichever method called StartFindMac, decides what is done
                     // with the found address. Read, Write and the two network-settings states each
-                    // have their own follow-up.
-                    switch (nState)
+                    // have their own follow-up. The state goes back to Idle first: a follow-up that
+                    // starts an operation sets its state again, and the operation's result ends it.
+                    OperationStates nFollowUp = nState;
+                    Stop();
+                    switch (nFollowUp)
                     {
                         case OperationStates.Read:
                             ReadTcp(sActiveIp);
@@ -1317,11 +1320,11 @@ namespace LorriRel
                             ReadTcpNetworkSettings(sActiveIp);
                             break;
                         case OperationStates.WriteNetSettings:
+                            // This follow-up only sets its state and starts nothing that would end it
                             WriteTcpNetworkSettings(sActiveIp);
+                            Stop();
                             break;
                     }
-                    // The state goes back to Idle right after the follow-up has been started.
-                    Stop();
                     break;
                 case ScannerEvent.FindMacTimedout:
                     Console.WriteLine("Could not find MAC Address!\n  MAC Address: {0}", Scanner.SearchMACAddress);
@@ -1921,7 +1924,6 @@ namespace LorriRel
                 wTemp = TIMEOUT_DEF;
             Settings.Default.Timeout = wTemp;
 
-            Settings.Default.SYTERIABaseBayNumber = (UInt16)GetSelection(cboRNSBayNumber);
             Settings.Default.IpAddress = txtSYTERIABaseEthernetIPAddress.Text;
             Settings.Default.SubnetMask = txtSYTERIABaseEthernetSubnet.Text;
             Settings.Default.MacAddress = txtSYTERIABaseEthernetMACAddress.Text;

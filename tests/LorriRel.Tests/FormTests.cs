@@ -54,6 +54,85 @@ namespace LorriRel.Tests
         }
 
         [Fact]
+        public void SearchWithNoAdapterChosenLeavesTheWindowReady()
+        {
+            frmMain form = Open();
+            Helpers.Field<XTendScanner>(form, "Scanner").LocalHostIpAddress = "No NIC Selected";
+            Helpers.Click(form, "tiSYTERIABaseSearch_Click");
+            Assert.True(Helpers.Field<MenuStrip>(form, "mbMain").Enabled);
+            Assert.Equal(OperationStates.Idle, Helpers.Field<OperationStates>(form, "nState"));
+            form.Close();
+        }
+
+        [Fact]
+        public void RemoteReadAndWriteThroughAVirtualPort()
+        {
+            using (SerialRadio radio = new SerialRadio(IPAddress.Parse("127.0.0.8")))
+            {
+                frmMain form;
+                // the link is a pseudo-terminal, a virtual port that names no manufacturer
+                using (new Helpers.SerialLink(24, "127.0.0.8"))
+                {
+                    form = Open();
+                    ComboBox ports = Helpers.Field<ComboBox>(form, "cboSYTERIARemoteSerialPort");
+                    int nPort = ports.Items.Cast<ComboListItem>().ToList().FindIndex(p => p.ItemData == 24);
+                    Assert.True(nPort >= 0);
+
+                    // with no port selected the read reports it
+                    ports.SelectedIndex = -1;
+                    Assert.Contains("Port Does Not Exist", string.Join(" ", Helpers.CloseDialogs(() => Helpers.Click(form, "btnSYTERIARemoteRead_Click"))));
+
+                    ports.SelectedIndex = nPort;
+                    Helpers.Click(form, "btnSYTERIARemoteRead_Click");
+                    Assert.True(Helpers.WaitFor(() => Helpers.Field<OperationStates>(form, "nState") == OperationStates.Idle));
+                    Assert.Equal("SYTERIA Remote", Helpers.Field<Control>(form, "txtRNSRadioName").Text);
+                }
+                // no base picked: the write leaves the remote's destination as it is
+                using (new Helpers.SerialLink(24, "127.0.0.8"))
+                {
+                    Helpers.Field<Control>(form, "txtRNSBaseSerialNumber").Text = "";
+                    Helpers.Field<Control>(form, "txtRNSRadioName").Text = "Remote Six";
+                    string sText = string.Join(" ", Helpers.CloseDialogs(() =>
+                    {
+                        Helpers.Click(form, "btnSmWrite_Click");
+                        Assert.True(Helpers.WaitFor(() => Helpers.Field<OperationStates>(form, "nState") == OperationStates.Idle, 30000));
+                    }));
+                    Assert.Contains("Write completed successfully", sText);
+                }
+                Assert.Equal("Remote Six", radio.Radio.Values["NI"]);
+                Assert.Equal("0", radio.Radio.Values["DH"]);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void BaseReadFindsAnUnlistedBaseByItsMacFirst()
+        {
+            using (DigiGateway gateway = new DigiGateway(IPAddress.Parse("127.0.0.2"), DigiModel.XBee))
+            {
+                frmMain form = Open();
+                Helpers.Field<XTendScanner>(form, "Scanner").LocalHostIpAddress = "127.0.0.1";
+                Helpers.Field<Control>(form, "txtSYTERIABaseEthernetMACAddress").Text = Role.MacText(gateway.Mac);
+                Helpers.Call(form, "ReadTcp");
+                Assert.True(Helpers.WaitFor(() => Helpers.Field<Control>(form, "txtRNSRadioName").Text == "SYTERIA Base"));
+                Assert.Equal("13A200" + gateway.Radio.Values["SL"], Helpers.Field<Control>(form, "txtRNSBaseSerialNumber").Text);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void CutInATextBoxLeavesTheWindowOpen()
+        {
+            frmMain form = Open();
+            TextBox box = Helpers.Field<TextBox>(form, "txtSYTERIABaseEthernetGateway");
+            object[] args = { Message.Create(box.Handle, 0x0100, (IntPtr)Keys.X, IntPtr.Zero), Keys.Control | Keys.X };
+            typeof(Control).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(box, args);
+            Assert.False(form.IsDisposed);
+            Assert.True(form.Visible);
+            form.Close();
+        }
+
+        [Fact]
         public void SettingsAreKeptAcrossAClose()
         {
             frmMain form = Open();
