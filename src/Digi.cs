@@ -211,6 +211,7 @@ namespace LorriRel
                 // stay the same.
                 throw new ApplicationException("Failed to connect to device! Verify MAC exists in Modem Search");
             }
+            _httpPort.EndConnect(connect);
         }
 
         private void Disconnect()
