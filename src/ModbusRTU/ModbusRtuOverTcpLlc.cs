@@ -1,6 +1,6 @@
 /* ###################################################################### */
 /* #                                                                    # */
-/* #   Module: Modbus_Rtu_Over_TCP_LLC.cs                               # */
+/* #   Module: ModbusRtuOverTcpLlc.cs                                   # */
 /* #                                                                    # */
 /* #   Description: Modbus link module to sit over TCP.                 # */
 /* #                Allows connection to TCP modbus devices             # */
