@@ -149,15 +149,7 @@ namespace LorriRel
         V7Case,
         V1000CH,
         A1000CH,
-        DDCS2CH,
-
-        // The names DriveNode's model list uses for the same drives
-        OPDDC = DDC,
-        P3_Series_2 = P3S2,
-        V7 = V7Case,
-        G_Plus_Mini = V1000CH,
-        G_VG_Series_4 = A1000CH,
-        OPDDC_S2 = DDCS2CH
+        DDCS2CH
     }
 
     /// <summary>

@@ -75,12 +75,12 @@ namespace LorriRel
                 // "flash.revision", e.g. "1234.5".
                 switch (Type)
                 {
-                    case DriveTypes.OPDDC:
-                    case DriveTypes.P3_Series_2:
-                    case DriveTypes.V7:
-                    case DriveTypes.G_Plus_Mini:
-                    case DriveTypes.G_VG_Series_4:
-                    case DriveTypes.OPDDC_S2:
+                    case DriveTypes.DDC:
+                    case DriveTypes.P3S2:
+                    case DriveTypes.V7Case:
+                    case DriveTypes.V1000CH:
+                    case DriveTypes.A1000CH:
+                    case DriveTypes.DDCS2CH:
                         {
                             return string.Format("{0}", FlashId);
                         }
