@@ -68,16 +68,16 @@ namespace LorriRel
         #region CONSTRUCTORS
 
         /// <summary>
-        /// subnet and gateway must be parseable dotted addresses. IPAddress.Parse throws on bad
-        /// input rather than returning null.
+        /// subnet and gateway must be parseable dotted addresses: IPAddress.Parse throws on bad
+        /// input.
         /// </summary>
         public Digi(DigiDeviceType deviceType, string type, IPAddress ip, string version, 
             string mac, string subnet, string gateway, bool local)
         {
             IPAddress = ip;
             DeviceType = deviceType;
-            SubnetMask = IPAddress.Parse(subnet) ?? IPAddress.Parse("255.255.255.0");
-            Gateway = IPAddress.Parse(gateway) ?? IPAddress.Parse(LorriRel.Default.Gateway);
+            SubnetMask = IPAddress.Parse(subnet);
+            Gateway = IPAddress.Parse(gateway);
             Version = version;
             MACAddress = mac;
             ModemType = type;
@@ -157,11 +157,6 @@ namespace LorriRel
                     returnValue = tempReturn;
                 }
                 Disconnect();
-                tempReturn = false;
-                if (tempReturn == true)
-                {
-                    returnValue = tempReturn;
-                }
             }
             catch (Exception e)
             {
@@ -221,7 +216,7 @@ namespace LorriRel
 
         private string GetXMLString(CommandCode commandCode, List<string> data)
         {
-            System.Xml.Linq.XDocument xmlDoc = new System.Xml.Linq.XDocument();
+            XDocument xmlDoc = new XDocument();
             string finishedXMLMessage = "";
 
             // A code without a case leaves the message as an empty string.
@@ -293,7 +288,6 @@ namespace LorriRel
                     finishedXMLMessage = xmlDoc.ToString();
                     break;
             }
-            xmlDoc = null;
             // Stores the outgoing request in the response field. It stays there unless a later
             // post reads a 200 reply over it.
             _xmlResponseString = finishedXMLMessage;

@@ -201,7 +201,7 @@ namespace LorriRel
             if (m_nState == WMEState.Closed) { return; }
             try
             {
-                int nSentBytes = remote.EndSend(iar);
+                remote.EndSend(iar);
                 m_TimerStart(m_tmrReply, REPLY_TIME);
             }
             catch (Exception e)

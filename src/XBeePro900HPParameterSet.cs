@@ -11,9 +11,8 @@ namespace LorriRel
     {
         public XBeePro900HPParameterSet(XBeeParameterSetTypes type)
         {
-            // The set is built in a temporary instance and its fields adopted. The other
-            // constructor creates its own lists, and these are dropped.
-            XBeePro900HPParameterSet pSet = new XBeePro900HPParameterSet();
+            // The set is built in a temporary instance and its fields adopted.
+            XBeePro900HPParameterSet pSet;
             switch (type)
             {
                 case XBeeParameterSetTypes.SYTERIABase:
@@ -41,7 +40,7 @@ namespace LorriRel
         public XBeePro900HPParameterSet()
         {
             m_Dict = new System.Collections.Generic.Dictionary<string, int>();
-            m_Set = new System.Collections.Generic.List<LorriRel.XBeeParameter>();
+            m_Set = new System.Collections.Generic.List<XBeeParameter>();
             m_nIndex = 0;
             m_bAllowBaudChange = true;
         }
@@ -219,7 +218,7 @@ namespace LorriRel
         {
             if (m_Dict.ContainsKey(sCommand))
             {
-                XBeeParameter pParam = (XBeeParameter)m_Set[m_Dict[sCommand]];
+                XBeeParameter pParam = m_Set[m_Dict[sCommand]];
                 if (pParam != null)
                 {
                     pParam.Value = sValue;
@@ -321,7 +320,7 @@ namespace LorriRel
         {
             if (m_Dict.ContainsKey(sID))
             {
-                return (XBeeParameter)m_Set[m_Dict[sID]];
+                return m_Set[m_Dict[sID]];
             }
             return null;
         }

@@ -159,7 +159,7 @@ namespace LorriRel
             m_tmrScan.AutoReset = false;
 
             m_sender = new IPEndPoint(IPAddress.Any, 0);
-            m_HostEp = (EndPoint)(m_sender);
+            m_HostEp = m_sender;
 
             m_nActiveAnswer = CoboxAnswers.None;
 
@@ -550,8 +550,6 @@ namespace LorriRel
 
                 pGrid.Sort(pGrid.Columns[3], System.ComponentModel.ListSortDirection.Ascending);
                 pGrid.ClearSelection();
-
-                pRows = null;
             }
             catch (Exception e)
             {
@@ -820,9 +818,8 @@ namespace LorriRel
                     // of 156. For example, 0x00 and 0x94 give 148 bytes in total.
                     if (m_nPduCount == RXDATACOUNT_DIGI_X2D_BYTECOUNT)
                     {
-                        // local variable needed because type of sum of bytes is uint16, which doesn't match the type of m_nDataCount, and explicit cast is needed  
-                        ushort byteCnt = (ushort)(((UInt16)m_arrPdu[DIGI_X2D_RESP_IDX_BYTE_CNT_HI]) << 8);
-                        byteCnt |= (UInt16)m_arrPdu[DIGI_X2D_RESP_IDX_BYTE_CNT_LO];
+                        ushort byteCnt = (ushort)(m_arrPdu[DIGI_X2D_RESP_IDX_BYTE_CNT_HI] << 8);
+                        byteCnt |= m_arrPdu[DIGI_X2D_RESP_IDX_BYTE_CNT_LO];
 
                         // A declared length longer than the 1024-byte PDU buffer would make later
                         // bytes write past its end, so the packet is dropped and the machine
@@ -979,7 +976,6 @@ namespace LorriRel
                         || string.Compare(sType, "X2", true) == 0
                         || string.Compare(sType, "X3", true) == 0
                         || string.Compare(sType, "X4", true) == 0
-                        || string.Compare(sType, "X3", true) == 0
                         || string.Compare(sType, "X5", true) == 0)
                         {
                             // The value stored is the device's index in m_Devices, taken before
@@ -1109,8 +1105,6 @@ namespace LorriRel
                     if (!m_Dict.ContainsKey(sMac))
                     {
                         Console.WriteLine("YEA Answer:");
-                        Encoding.ASCII.GetString(m_arrPdu);
-                        Encoding.UTF8.GetString(m_arrPdu);
                         sVersion = Encoding.ASCII.GetString(m_arrPdu, 18, 9);
                         sType = "SI-";
                         sType += (char)m_arrPdu[212];
@@ -1165,8 +1159,8 @@ namespace LorriRel
             Console.WriteLine("Receved data packet:\n   ");
 
             // Show packet bytes as they are going to be interpreted to get different fields
-            UInt16 byteCnt = (UInt16)(((UInt16)m_arrPdu[DIGI_X2D_RESP_IDX_BYTE_CNT_HI]) << 8);
-            byteCnt |= (UInt16)m_arrPdu[DIGI_X2D_RESP_IDX_BYTE_CNT_LO];
+            UInt16 byteCnt = (UInt16)(m_arrPdu[DIGI_X2D_RESP_IDX_BYTE_CNT_HI] << 8);
+            byteCnt |= m_arrPdu[DIGI_X2D_RESP_IDX_BYTE_CNT_LO];
             int i;
             for (i = 0; i < byteCnt; i++)
                 Console.Write("{0:X2} ", m_arrPdu[i]);
@@ -1265,9 +1259,6 @@ namespace LorriRel
                     // same MAC returns 0 and is then passed to the TSW handler.
                     if (m_Dict.ContainsKey(sMac))
                         break;
-
-                    Encoding.ASCII.GetString(m_arrPdu);
-                    Encoding.UTF8.GetString(m_arrPdu);
 
                     sType = "";
                     sType += (char)m_arrPdu[48];

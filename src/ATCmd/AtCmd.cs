@@ -299,7 +299,7 @@ namespace LorriRel.ATCmd
 		{
 			if (e is LinkLayerEventArgs)
 			{
-				LinkLayerEventArgs evt = (LinkLayerEventArgs)e as LinkLayerEventArgs;
+				LinkLayerEventArgs evt = (LinkLayerEventArgs)e;
 				AppBody(evt.nEvent, evt.sValue);
 			}
 		}

@@ -264,7 +264,7 @@ namespace LorriRel.ModbusRTU {
                     // before the first send completes rewrites the same buffer.
                     m_Sock.BeginSend(m_aucTxBuffer, 0, nPduCount, SocketFlags.None, new AsyncCallback(SendData), m_Sock);
                     Console.Write("Tx: ");
-                    for (i = 0; i < nPduCount; i++) Console.Write("{0:X2} ", (byte)m_aucTxBuffer[i]);
+                    for (i = 0; i < nPduCount; i++) Console.Write("{0:X2} ", m_aucTxBuffer[i]);
                     Console.WriteLine("to " + m_sRemoteIpAddress);
                 } else {
                     Console.WriteLine("Found null socket for " + m_sRemoteIpAddress);
@@ -327,7 +327,7 @@ namespace LorriRel.ModbusRTU {
                 if (recv > 0) {
                     Console.Write("Rx: ");
                     for (int idx = 0; idx < recv; idx++) {
-                        Console.Write("{0:X2} ", (byte)m_aucRxBuffer[idx]);
+                        Console.Write("{0:X2} ", m_aucRxBuffer[idx]);
                         if (idx == (recv - 1)) Console.WriteLine();
                         m_LinkBody(ModbusRtuPhyEvent.UartRxData, m_aucRxBuffer[idx]);
                     }
