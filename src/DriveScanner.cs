@@ -497,7 +497,7 @@ namespace LorriRel
             if (m_nActiveSlaveAddr > SLAVEADDR_UL)
             {
                 // The address wraps to 1, not 0, so slot 0 is never queried.
-                m_nActiveSlaveAddr = 1;
+                m_nActiveSlaveAddr = SLAVEADDR_LL;
             }
 
             m_Protocol.LoopbackTest(m_nActiveSlaveAddr);

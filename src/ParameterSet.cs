@@ -95,11 +95,11 @@ namespace LorriRel
                     m_AddParm("MY", "FFFF", "FFFF");
                     m_AddParm("MK", "FFFF", "FFFF");
 
-                    // Only the set with enum value zero takes the 3332 ID and MT 0; every other
-                    // bay set takes 1004 and MT 3.
-                    s = ((int)paramSet == 0) ? "3332" : "1004";
+                    // Only the Default set takes the 3332 ID and MT 0; every other bay set takes
+                    // 1004 and MT 3.
+                    s = (paramSet == ParameterSets.Default) ? "3332" : "1004";
                     m_AddParm("ID", s, "3332");
-                    s = ((int)paramSet == 0) ? "0" : "3";
+                    s = (paramSet == ParameterSets.Default) ? "0" : "3";
                     m_AddParm("MT", s, "0");
 
                     m_AddParm("NB", "0", "0");

@@ -293,8 +293,7 @@ namespace LorriRel
                 return false;
 
             // The 20-byte frame is the 12-byte "IP-SETUP" header plus 2 MAC bytes and 4 IP bytes.
-            // cmdSetIp is exactly 20 bytes long.
-            pBuffer = new byte[20];
+            pBuffer = new byte[cmdSetIp.Length];
             cmdSetIp.CopyTo(pBuffer, 0);
 
             // Only the last two MAC bytes go into the frame, so any device whose MAC ends in the
@@ -407,12 +406,11 @@ namespace LorriRel
             m_nOp = ScannerOp.WritingSettings;
 
             // The frame is 4 header bytes plus the serialized setup record, 124 bytes in all.
-            // Function code 0xFD is FUNC_SET_CONFIG.
             byte[] pBuffer = new byte[124];
             pBuffer[0] = 0x00;
             pBuffer[1] = 0x00;
             pBuffer[2] = 0x00;
-            pBuffer[3] = 0xFD;
+            pBuffer[3] = FUNC_SET_CONFIG;
 
             // Fields of m_Settings that are not set here keep the values from the last read (or
             // the defaults), so a read before a write carries the device's other settings over.
@@ -459,9 +457,7 @@ namespace LorriRel
         private void m_InitUdpSock()
         {
             m_sockBroadcast = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-            // The Broadcast option takes a non-zero value to turn on. BROADCAST_SENDS is 1 here,
-            // so the loop count and this flag share one constant.
-            m_sockBroadcast.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, BROADCAST_SENDS);
+            m_sockBroadcast.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, true);
             m_localhost = new IPEndPoint(IPAddress.Parse(m_sLocalHostIP), BIND_PORT);
             m_remotehost = new IPEndPoint(IPAddress.Broadcast, SCAN_PORT);
 

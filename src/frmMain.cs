@@ -475,11 +475,11 @@ namespace LorriRel
                     // or error is shown.
                     if (nBayNumber == ParameterSets.Custom)
                         return;
-                    else if ((int)nBayNumber > 20)
-                        nBayNumber = (ParameterSets)((int)nBayNumber - 20);
+                    else if ((int)nBayNumber > ParameterSet.nXBeeParameterSetEnumOffset)
+                        nBayNumber = (ParameterSets)((int)nBayNumber - ParameterSet.nXBeeParameterSetEnumOffset);
                     // 0xFF is the data value of the "Custom" entry that SetSelection adds when a
                     // read-back baud has no match. Writing with it selected does nothing.
-                    if ((ushort)nSerialBaud == 0xFF)
+                    if ((ushort)nSerialBaud == CUSTOVALUE)
                         return;
                     break;
                 default:
@@ -606,8 +606,8 @@ namespace LorriRel
                     nBayNumber = (ParameterSets)GetSelection(cboRNSBayNumber);
                     if (nBayNumber == ParameterSets.Custom)
                         return;
-                    else if ((int)nBayNumber > 20)
-                        nBayNumber = (ParameterSets)((int)nBayNumber - 20);
+                    else if ((int)nBayNumber > ParameterSet.nXBeeParameterSetEnumOffset)
+                        nBayNumber = (ParameterSets)((int)nBayNumber - ParameterSet.nXBeeParameterSetEnumOffset);
                     break;
                 case DigiDeviceType.XBee:
                     nBayNumber = (ParameterSets)GetSelection(cboRNSNetworkIDs);
@@ -801,7 +801,7 @@ namespace LorriRel
             int nIndex = GetCustomIndex(pCombo);
             if (nIndex < 0)
             {
-                nIndex = pCombo.Items.Add(new ComboListItem("Custom", 0xFF));
+                nIndex = pCombo.Items.Add(new ComboListItem("Custom", CUSTOVALUE));
             }
             pCombo.SelectedIndex = nIndex;
         }
@@ -814,7 +814,7 @@ namespace LorriRel
             for (int n = 0; n < pCombo.Items.Count; n++)
             {
                 ComboListItem pItem = (ComboListItem)pCombo.Items[n];
-                if (pItem.ItemData == 0xFF)
+                if (pItem.ItemData == CUSTOVALUE)
                 {
                     pCombo.Items.Remove(pItem);
                     return;
@@ -983,7 +983,7 @@ namespace LorriRel
         {
             for (int n = 0; n < pCombo.Items.Count; n++)
             {
-                if (((ComboListItem)pCombo.Items[n]).ItemData == 0xFF)
+                if (((ComboListItem)pCombo.Items[n]).ItemData == CUSTOVALUE)
                     return (n);
             }
             return (-1);
@@ -1032,7 +1032,7 @@ namespace LorriRel
                 bool bControlsEnabled;
                 // The Write button is disabled when the baud combo shows the 0xFF Custom entry,
                 // the bay combo shows Custom (0x11), or either combo has nothing selected.
-                bControlsEnabled = (pItem1.ItemData == 0xFF);
+                bControlsEnabled = (pItem1.ItemData == CUSTOVALUE);
                 bEnabled |= bControlsEnabled;
             }
             else
@@ -1048,7 +1048,7 @@ namespace LorriRel
             if (pItem2 != null)
             {
                 bool bBaudOnly;
-                bBaudOnly = (pItem2.ItemData == 0x11);
+                bBaudOnly = (pItem2.ItemData == (int)ParameterSets.Custom);
                 bEnabled |= bBaudOnly;
             }
             else
@@ -1163,7 +1163,7 @@ namespace LorriRel
                     {
                         // 37 is the data of the "Custom" network ID entry. Leaving it hides the
                         // custom box and clears its text, so a stale custom ID is not written.
-                        bCustomNetworkID = (pItem2.ItemData == 37);
+                        bCustomNetworkID = (pItem2.ItemData == (int)ParameterSets.XBeeCustom);
                     }
                     if (bCustomNetworkID)
                     {
@@ -1205,7 +1205,7 @@ namespace LorriRel
                     {
                         // For XTend, choosing the Custom bay (0x11) turns this flag on, which
                         // disables the base Write button further down.
-                        bNetworkListControlsEnabled = (pItem3.ItemData == 0x11);
+                        bNetworkListControlsEnabled = (pItem3.ItemData == (int)ParameterSets.Custom);
                     }
                     else
                     {

@@ -60,7 +60,7 @@ namespace LorriRel.ModbusRTU {
         public ModbusRtuOverTcpLlc() { 
             m_aucRxBuffer = new byte[1024];
             m_aucTxBuffer = new byte[1024];
-            m_aucRxPdu = new byte[256];
+            m_aucRxPdu = new byte[MAX_PDU_SIZE];
             m_sRemoteIpAddress = "";
             m_ChangeState(MbRtuRxStates.Idle);
         }
