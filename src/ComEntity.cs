@@ -78,11 +78,10 @@ namespace LorriRel
             if (obj == null)
                 return 1;
 
-            var lhs = obj as ComEntity;
-            if (lhs != null)
+            var other = obj as ComEntity;
+            if (other != null)
             {
-                // Despite its name, lhs is the other object; this instance is the left side.
-                return PortNumber.CompareTo(lhs.PortNumber);
+                return PortNumber.CompareTo(other.PortNumber);
             }
             throw new ArgumentException("Object is not a ComEntity");
         }

@@ -9,9 +9,9 @@ namespace LorriRel
         private string m_sDeviceType;
         private DigiDeviceType m_DigiDeviceType;
 
-        private IPAddress m_sIpAddress;
-        private IPAddress m_sSubnetMask;
-        private IPAddress m_sGateway;
+        private IPAddress m_IpAddress;
+        private IPAddress m_SubnetMask;
+        private IPAddress m_Gateway;
         private bool m_bIsLocal;
         private string m_sDescription;
         private DigiModule m_chipset;
@@ -26,9 +26,9 @@ namespace LorriRel
             m_DigiDeviceType = DigiDeviceType.SIEM3;
             // IPAddress.Parse throws on null or malformed text, so invalid address strings make
             // the constructor fail.
-            m_sIpAddress = IPAddress.Parse(sAddress);
-            m_sSubnetMask = IPAddress.Parse(sSubnetMask);
-            m_sGateway = IPAddress.Parse(sGateway);
+            m_IpAddress = IPAddress.Parse(sAddress);
+            m_SubnetMask = IPAddress.Parse(sSubnetMask);
+            m_Gateway = IPAddress.Parse(sGateway);
             m_bIsLocal = false;
         }
 
@@ -38,9 +38,9 @@ namespace LorriRel
             m_sMacAddress = sMac;
             m_sDeviceType = sType;
             m_DigiDeviceType = DigiDeviceType.SIEM3;
-            m_sIpAddress = IPAddress.Parse(sAddress);
-            m_sSubnetMask = IPAddress.Parse(sSubnetMask);
-            m_sGateway = IPAddress.Parse(sGateway);
+            m_IpAddress = IPAddress.Parse(sAddress);
+            m_SubnetMask = IPAddress.Parse(sSubnetMask);
+            m_Gateway = IPAddress.Parse(sGateway);
             m_bIsLocal = bIsLocal;
         }
 
@@ -100,20 +100,20 @@ namespace LorriRel
 
         public IPAddress IPAddress
         {
-            get { return m_sIpAddress; }
-            set { m_sIpAddress = value; }
+            get { return m_IpAddress; }
+            set { m_IpAddress = value; }
         }
 
         public IPAddress SubnetMask
         {
-            get { return m_sSubnetMask; }
-            set { m_sSubnetMask = value; }
+            get { return m_SubnetMask; }
+            set { m_SubnetMask = value; }
         }
 
         public IPAddress Gateway
         {
-            get { return m_sGateway; }
-            set { m_sGateway = value; }
+            get { return m_Gateway; }
+            set { m_Gateway = value; }
         }
 
         public string Description
@@ -132,7 +132,7 @@ namespace LorriRel
                     return (SYTERIADemo.Description);
                 }
 
-                if (m_sIpAddress.ToString() == SYTERIADemo.IpAddress)
+                if (m_IpAddress.ToString() == SYTERIADemo.IpAddress)
                 {
                     return ("SYTERIA Test Modem");
                 }

@@ -10,7 +10,7 @@ namespace LorriRel
         private const string m_sSubNet = "255.255.255.0";
         private const string m_sGateway = "192.168.1.1";
         private const string m_sMacAddress = "00:00:00:00:00:00";
-        private const string m_nXBee_ID_NetworkID = "7FFF";
+        private const string m_sXBee_ID_NetworkID = "7FFF";
         private const string m_sXBee_DH_DestinationAddressHi = "0";
         private const string m_sXBee_DL_DestinationAddressLo = "FFFF";
         /// <summary>
@@ -27,7 +27,7 @@ namespace LorriRel
         public static string SubNet { get { return m_sSubNet; } }
         public static string Gateway { get { return m_sGateway; } }
         public static string MacAddress { get { return m_sMacAddress; } }
-        public static string XBee_ID_NetworkID { get { return m_nXBee_ID_NetworkID; } }
+        public static string XBee_ID_NetworkID { get { return m_sXBee_ID_NetworkID; } }
         public static string XBee_NI_NodeIdentifier { get { return m_sXBee_NI_NodeIdentifier; } }
         public static string XBee_KY_AESEncryptionKey { get { return m_sXBee_KY_AESEncryptionKey; } }
         public static string XBee_DH_DestinationAddressHi { get { return m_sXBee_DH_DestinationAddressHi; } }
@@ -87,7 +87,7 @@ namespace LorriRel
         private const string m_sSubNet = "255.255.255.0";
         private const string m_sGateway = "192.168.1.1";
         private const string m_sMacAddress = "00:00:00:00:00:00";
-        private const string m_nXBee_ID_NetworkID = "2001";
+        private const string m_sXBee_ID_NetworkID = "2001";
         private const string m_sXBee_DH_DestinationAddressHi = "0";
         private const string m_sXBee_DL_DestinationAddressLo = "FFFF";
         private const string m_sXBee_NI_NodeIdentifier = "SYTERIA Remote";
@@ -101,7 +101,7 @@ namespace LorriRel
         public static string SubNet { get { return m_sSubNet; } }
         public static string Gateway { get { return m_sGateway; } }
         public static string MacAddress { get { return m_sMacAddress; } }
-        public static string XBee_ID_NetworkID { get { return m_nXBee_ID_NetworkID; } }
+        public static string XBee_ID_NetworkID { get { return m_sXBee_ID_NetworkID; } }
         public static string XBee_DH_DestinationAddressHi { get { return m_sXBee_DH_DestinationAddressHi; } }
         public static string XBee_DL_DestinationAddressLo { get { return m_sXBee_DL_DestinationAddressLo; } }
         public static string XBee_NI_NodeIdentifier { get { return m_sXBee_NI_NodeIdentifier; } }

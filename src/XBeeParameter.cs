@@ -12,12 +12,12 @@ namespace LorriRel
         private bool m_bAllowCompare = true;
 
         public XBeeParameter() { }
-        public XBeeParameter(string sCommand, string sName, string sValue, string nDefault)
+        public XBeeParameter(string sCommand, string sName, string sValue, string sDefault)
         {
             m_sCommand = sCommand;
             m_sName = sName;
             m_sValue = sValue;
-            m_sDefault = nDefault;
+            m_sDefault = sDefault;
             m_bAllowCompare = true;
         }
 

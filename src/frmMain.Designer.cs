@@ -705,7 +705,7 @@ namespace LorriRel
             this.btnSYTERIARemoteWrite.TabIndex = 6;
             this.btnSYTERIARemoteWrite.Text = "Write";
             this.btnSYTERIARemoteWrite.UseVisualStyleBackColor = true;
-            this.btnSYTERIARemoteWrite.Click += new System.EventHandler(this.btnSmWrite_Click);
+            this.btnSYTERIARemoteWrite.Click += new System.EventHandler(this.btnSYTERIARemoteWrite_Click);
             // 
             // cboSYTERIARemoteSerialPort
             // 
@@ -909,7 +909,7 @@ namespace LorriRel
             this.cboRNSBayNumber.Size = new System.Drawing.Size(260, 21);
             this.cboRNSBayNumber.TabIndex = 3;
             this.cboRNSBayNumber.Visible = false;
-            this.cboRNSBayNumber.SelectedIndexChanged += new System.EventHandler(this.CboWDSRNSBayNumber_SelectedIndexChanged);
+            this.cboRNSBayNumber.SelectedIndexChanged += new System.EventHandler(this.cboRNSBayNumber_SelectedIndexChanged);
             // 
             // lblRNSNetworkID
             // 
@@ -1232,7 +1232,7 @@ namespace LorriRel
             this.txtSYTERIABaseEthernetMACAddress.Name = "txtSYTERIABaseEthernetMACAddress";
             this.txtSYTERIABaseEthernetMACAddress.Size = new System.Drawing.Size(167, 20);
             this.txtSYTERIABaseEthernetMACAddress.TabIndex = 12;
-            this.txtSYTERIABaseEthernetMACAddress.FieldChangedEvent += new System.EventHandler<LorriRel.Controls.MacChangedEventArgs>(this.txtSYTERIABaseMacAddress_FieldChangedEvent);
+            this.txtSYTERIABaseEthernetMACAddress.FieldChangedEvent += new System.EventHandler<LorriRel.Controls.MacChangedEventArgs>(this.txtSYTERIABaseEthernetMACAddress_FieldChangedEvent);
             this.toolTip1.SetToolTip(this.txtSYTERIABaseEthernetMACAddress, "This can be found on the label on the back of the SYTERIA Base modem.");
             // 
             // lblSYTERIABaseEthernetIpAddress
@@ -1566,7 +1566,7 @@ namespace LorriRel
             this.tvDriveScannerDriveNodes.SelectedImageIndex = 0;
             this.tvDriveScannerDriveNodes.Size = new System.Drawing.Size(108, 15);
             this.tvDriveScannerDriveNodes.TabIndex = 5;
-            this.tvDriveScannerDriveNodes.BeforeCollapse += new System.Windows.Forms.TreeViewCancelEventHandler(this.tvDriveScannerNodes_BeforeCollapse);
+            this.tvDriveScannerDriveNodes.BeforeCollapse += new System.Windows.Forms.TreeViewCancelEventHandler(this.tvDriveScannerDriveNodes_BeforeCollapse);
             // 
             // ilIcons
             // 

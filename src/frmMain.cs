@@ -407,7 +407,7 @@ namespace LorriRel
 
         private void Read()
         {
-            UInt16 sPort = (ushort)GetSelection(cboSYTERIARemoteSerialPort);
+            UInt16 nPort = (ushort)GetSelection(cboSYTERIARemoteSerialPort);
             int nSerialBaud;
 
             // With no port selected the name is empty and BeginRead reports the missing port.
@@ -422,8 +422,8 @@ namespace LorriRel
             ChangeState(OperationStates.Read);
             UpdateEnables(true);
 
-            Console.WriteLine($"Read Started:\n  Port Name: {sPortName}\n  Port Number: {sPort}\n  Baud: {nSerialBaud}");
-            if (!Device.BeginRead(sPort, nSerialBaud))
+            Console.WriteLine($"Read Started:\n  Port Name: {sPortName}\n  Port Number: {nPort}\n  Baud: {nSerialBaud}");
+            if (!Device.BeginRead(nPort, nSerialBaud))
             {
                 Stop();
                 RaiseError(Device.LastError);
@@ -505,14 +505,14 @@ namespace LorriRel
 
         private void Test1()
         {
-            UInt16 sPort;
+            UInt16 nPort;
 
-            sPort = (ushort)GetSelection(cboSYTERIARemoteSerialPort);
+            nPort = (ushort)GetSelection(cboSYTERIARemoteSerialPort);
 
             ChangeState(OperationStates.Test1);
             UpdateEnables(true);
 
-            if (!Device.BeginTest1(sPort))
+            if (!Device.BeginTest1(nPort))
             {
                 Stop();
                 RaiseError(Device.LastError);
@@ -1779,12 +1779,12 @@ namespace LorriRel
 
         #region Button Handlers
 
-        private void btnSmWrite_Click(object sender, EventArgs e)
+        private void btnSYTERIARemoteWrite_Click(object sender, EventArgs e)
         {
             Write();
         }
 
-        private void CboWDSRNSBayNumber_SelectedIndexChanged(object sender, EventArgs e)
+        private void cboRNSBayNumber_SelectedIndexChanged(object sender, EventArgs e)
         {
             UpdateSerialEnables();
             int n = GetSelection(cboRNSBayNumber);
@@ -1814,7 +1814,7 @@ namespace LorriRel
             WriteTcp();
         }
 
-        private void iteClick(object sender, EventArgs e)
+        private void AdapterMenuItem_Click(object sender, EventArgs e)
         {
             var tsmi = (ToolStripMenuItem)sender;
             foreach (ToolStripMenuItem item in AdapterMenuItems)
@@ -1946,7 +1946,7 @@ namespace LorriRel
             UpdateNetEnables();
         }
 
-        private void txtSYTERIABaseMacAddress_FieldChangedEvent(object sender, Controls.MacChangedEventArgs e)
+        private void txtSYTERIABaseEthernetMACAddress_FieldChangedEvent(object sender, Controls.MacChangedEventArgs e)
         {
             UpdateNetEnables();
         }
@@ -2119,7 +2119,7 @@ namespace LorriRel
             }
             foreach(var adapter in AdapterMenuItems)
             {
-                adapter.Click += iteClick;
+                adapter.Click += AdapterMenuItem_Click;
                 ddbtn_NIC.DropDownItems.Add(adapter);
             }
         }        
@@ -2403,7 +2403,7 @@ namespace LorriRel
         /// <summary>
         /// Collapsing is always cancelled, so the drive list stays fully expanded.
         /// </summary>
-        private void tvDriveScannerNodes_BeforeCollapse(object sender, TreeViewCancelEventArgs e)
+        private void tvDriveScannerDriveNodes_BeforeCollapse(object sender, TreeViewCancelEventArgs e)
         {
             // Disable collapsing
             e.Cancel = true;

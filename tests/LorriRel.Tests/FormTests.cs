@@ -94,7 +94,7 @@ namespace LorriRel.Tests
                     Helpers.Field<Control>(form, "txtRNSRadioName").Text = "Remote Six";
                     string sText = string.Join(" ", Helpers.CloseDialogs(() =>
                     {
-                        Helpers.Click(form, "btnSmWrite_Click");
+                        Helpers.Click(form, "btnSYTERIARemoteWrite_Click");
                         Assert.True(Helpers.WaitFor(() => Helpers.Field<OperationStates>(form, "nState") == OperationStates.Idle, 30000));
                     }));
                     Assert.Contains("Write completed successfully", sText);
