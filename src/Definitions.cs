@@ -11,8 +11,7 @@ namespace LorriRel
     public enum ParameterSets
     {
         /// <summary>
-        /// The comment above says values are selected from an array by this enum. Reordering or
-        /// inserting members therefore changes which entry each name selects.
+        /// Reordering or inserting members changes which entry each name selects.
         /// </summary>
         Default,
 

@@ -8,10 +8,6 @@ namespace LorriRel
     {
         ConnectSucceeded = 0,           // TCP connection established
         ConnectFailed,                  // Connection failed
-        /// <summary>
-        /// Per these comments, SocketClosure is a local close and ConnectionClosedByDevice is a
-        /// remote one.
-        /// </summary>
         SocketClosure,                  // Connection closed by local application
         ConnectionClosedByDevice,       // Connection closed by device
     };

@@ -337,10 +337,6 @@ namespace LorriRel
             }
         }
 
-        /// <summary>
-        /// The set holds no per-instance state; the comparison before assigning has no further
-        /// effect.
-        /// </summary>
         public bool AllowBaudChange
         {
             get { return m_bAllowBaudChange; }

@@ -1,8 +1,7 @@
 namespace LorriRel.Controls.IPAddressControl
 {
     /// <summary>
-    /// This appears to mean the control action for moving between the fields of the IP address
-    /// control.
+    /// The control action for moving between the fields of the IP address control.
     /// </summary>
     internal enum Action
     {
