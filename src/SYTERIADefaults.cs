@@ -132,8 +132,7 @@ namespace LorriRel
     }
 
     /// <summary>
-    /// The development modem has no fixed IP. The IpAddress property returns an empty string
-    /// directly, not the constant.
+    /// The development modem has no fixed IP, so its address is empty.
     /// </summary>
     static class SYTERIADevelopment
     {
@@ -142,7 +141,7 @@ namespace LorriRel
         private const string m_sMacAddress = "00:20:4A:82:7C:F4";
 
         public static string Description { get { return m_sDescription; } }
-        public static string IpAddress { get { return ""; } }
+        public static string IpAddress { get { return m_sIpAddress; } }
         public static string MacAddress { get { return m_sMacAddress; } }
     }
 }

@@ -22,7 +22,7 @@ namespace LorriRel
     {
         private static readonly byte[] cmdScan = { 0x00, 0x00, 0x00, 0xF6 };
         private static readonly byte[] cmdRead = { 0x00, 0x00, 0x00, 0xF8 };
-        private static readonly byte[] yCmdScan = Encoding.ASCII.GetBytes("Yaskawa Network Scan");
+        private static readonly byte[] yCmdScan = Encoding.ASCII.GetBytes(yaskawaCmdScan);
         private static readonly byte[] x2dScan = { (byte)'D',(byte)'I',(byte)'G',(byte)'I',
                                                    (byte)0x00,(byte)0x01,
                                                    (byte)0x00,(byte)0x06,
