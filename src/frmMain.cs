@@ -868,7 +868,7 @@ namespace LorriRel
         private void UpdateRNSSettings(string sRadioName, string sSerialNumber, string sBaseSerialNumber, string sNetworkID, bool bEncryptionEnabled)
         {
             if (txtRNSNetworkIDCustom.InvokeRequired || txtRNSRadioSerialNumber.InvokeRequired || txtRNSBaseSerialNumber.InvokeRequired ||
-                cboRNSNetworkIDs.InvokeRequired || txtRNSNetworkIDCustom.InvokeRequired || chkRNSEncryptionEnabled.InvokeRequired)
+                cboRNSNetworkIDs.InvokeRequired || chkRNSEncryptionEnabled.InvokeRequired)
             {
                 UpdateRNSCallback d = new UpdateRNSCallback(UpdateRNSSettings);
                 Invoke(d, new object[] { sRadioName, sSerialNumber, sBaseSerialNumber, sNetworkID, bEncryptionEnabled });
@@ -929,7 +929,7 @@ namespace LorriRel
         {
             if (cboSYTERIARemoteBaudRate.InvokeRequired || cboSYTERIARemoteParity.InvokeRequired || cboSYTERIARemoteStopBits.InvokeRequired || 
                 txtRNSNetworkIDCustom.InvokeRequired || txtRNSRadioSerialNumber.InvokeRequired  ||
-                cboRNSNetworkIDs.InvokeRequired || txtRNSNetworkIDCustom.InvokeRequired || chkRNSEncryptionEnabled.InvokeRequired)
+                cboRNSNetworkIDs.InvokeRequired || chkRNSEncryptionEnabled.InvokeRequired)
             {
                 UpdateRemoteSettingsCallback d = new UpdateRemoteSettingsCallback(UpdateRemoteSettings);
                 Invoke(d, new object[] { baudrate, parity, stopbits, sRadioName, sSerialNumber, sNetworkID, bEncryptionEnabled });
