@@ -24,8 +24,8 @@ namespace LorriRel
         private static readonly byte[] cmdRead = { 0x00, 0x00, 0x00, 0xF8 };
         private static readonly byte[] yCmdScan = Encoding.ASCII.GetBytes(yaskawaCmdScan);
         private static readonly byte[] x2dScan = { (byte)'D',(byte)'I',(byte)'G',(byte)'I',
-                                                   (byte)0x00,(byte)0x01,
-                                                   (byte)0x00,(byte)0x06,
+                                                   0x00,0x01,
+                                                   0x00,0x06,
                                                    0xFF,0xFF,0xFF,0xFF,0xFF,0xFF };
         private static readonly byte[] cmdSetIp = {0x00,0x00,0x00,               //Reserved
                                                    0xFC,                         //Function code (252=f)

@@ -436,7 +436,6 @@ namespace LorriRel
             ParameterSets nBayNumber;
             string sCustomNetworkID = string.Empty;
             string sRadioName = string.Empty;
-            string sSerialNumber = string.Empty;
             string sSerialNumberHigh = string.Empty;
             string sSerialNumberLow = string.Empty;
             bool bEnableEncryption = false;
@@ -445,7 +444,6 @@ namespace LorriRel
             Parity nSerialParity;
             StopBits nSerialStopBits;
             bool bBaudOnly = false;
-            string sModemName = string.Empty;
 
             nSerialPort = (ushort)GetSelection(cboSYTERIARemoteSerialPort);
             nSerialBaud = (BaudRates)GetSelection(cboSYTERIARemoteBaudRate);
@@ -864,7 +862,7 @@ namespace LorriRel
             txtSYTERIABaseEthernetGateway.Text = sGatewayAddress;
         }
 
-        private delegate void UpdateRNSCallback(string sNodeID, string sSerialNumber, string sBaseSerialNumber, string sNetworkID, bool bEncryptionEnabled);
+        private delegate void UpdateRNSCallback(string sRadioName, string sSerialNumber, string sBaseSerialNumber, string sNetworkID, bool bEncryptionEnabled);
         private void UpdateRNSSettings(string sRadioName, string sSerialNumber, string sBaseSerialNumber, string sNetworkID, bool bEncryptionEnabled)
         {
             if (txtRNSNetworkIDCustom.InvokeRequired || txtRNSRadioSerialNumber.InvokeRequired || txtRNSBaseSerialNumber.InvokeRequired ||
