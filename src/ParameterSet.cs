@@ -332,29 +332,11 @@ namespace LorriRel
         /// </summary>
         public bool GetFirstWriteID(out string sID, out string sValue)
         {
-            UInt16 i = 0;
-
-            if (m_Set.Count > 0)
-            {
-                sID = m_Set[i].ID;
-                sValue = m_Set[i].Value;
-
-                // The cursor is Int16, so walking past 32767 entries would overflow it.
-                m_nIndex = 1;   //index for next
-
-                // A first entry BD is skipped as GetNextWriteID skips it when baud changes are off
-                if (m_bAllowBaudChange == false && sID == "BD")
-                {
-                    return GetNextWriteID(out sID, out sValue);
-                }
-
-                return true;
-            }
-
-            sID = "";
-            sValue = "";
-
-            return false;
+            // The pass starts at the first entry and goes through GetNextWriteID, so a first BD is
+            // skipped by the same rule as any other. The cursor is Int16, so walking past 32767
+            // entries would overflow it.
+            m_nIndex = 0;
+            return GetNextWriteID(out sID, out sValue);
         }
 
         public bool GetNextWriteID(out string sID, out string sValue)
