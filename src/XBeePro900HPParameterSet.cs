@@ -28,13 +28,11 @@ namespace LorriRel
                     pSet = BuildDefaultParameters();
                     break;
             }
-            // The lists are shared with pSet rather than copied; pSet is not used again, and its
-            // finalizer must not empty the shared list.
+            // The lists are shared with pSet rather than copied; pSet is not used again.
             m_Dict = pSet.m_Dict;
             m_Set = pSet.m_Set;
             m_nIndex = pSet.m_nIndex;
             m_bAllowBaudChange = pSet.m_bAllowBaudChange;
-            GC.SuppressFinalize(pSet);
         }
 
         public XBeePro900HPParameterSet()
@@ -43,19 +41,6 @@ namespace LorriRel
             m_Set = new System.Collections.Generic.List<XBeeParameter>();
             m_nIndex = 0;
             m_bAllowBaudChange = true;
-        }
-
-        /// <summary>
-        /// The finalizer only clears this instance's list. A set built by the typed constructor
-        /// shares its list with a discarded temporary, whose finalizer is therefore suppressed.
-        /// </summary>
-        ~XBeePro900HPParameterSet()
-        {
-            if (m_Set != null)
-            {
-                m_Set.Clear();
-                m_Set = null;
-            }
         }
 
         public XBeePro900HPParameterSet BuildDefaultParameters()
