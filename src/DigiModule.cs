@@ -307,20 +307,10 @@ namespace LorriRel
 			}
 			else
 			{
-				// Each write fills a new copy of its preset, so the values set below do not stay in
-				// the presets that later writes and FindSettingsMatch use.
-				if (SettingsSel == ParameterSets.Default)
-					this.m_setWritePtr = new ParameterSet(ParameterSets.Default, this.m_nType);
-				else if (SettingsSel == ParameterSets.XBeeDefault)
-					this.m_setWritePtr = new ParameterSet(ParameterSets.XBeeDefault, this.m_nType);
-				else if (SettingsSel == ParameterSets.XBeeCustom)
-					this.m_setWritePtr = new ParameterSet(ParameterSets.XBeeDefault, this.m_nType);
-				else if (SettingsSel >= ParameterSets.Bay1 && SettingsSel <= ParameterSets.Generic)
-					this.m_setWritePtr = new ParameterSet(SettingsSel, this.m_nType);
-				else if (SettingsSel >= ParameterSets.XBeeNetwork1 && SettingsSel <= ParameterSets.XBeeGeneric)
-					this.m_setWritePtr = new ParameterSet(SettingsSel, this.m_nType);
-				else
+				ParameterSet pPreset = NewWriteSet(SettingsSel);
+				if (pPreset == null)
 					return false;
+				this.m_setWritePtr = pPreset;
 
 				if (this.m_nDeviceType == XBee)
 				{
@@ -411,19 +401,10 @@ namespace LorriRel
 
 			this.m_sIpAddress				= sIpAddress;
 
-			// A new copy of the preset, as in the serial write
-			if (SettingsSel == ParameterSets.Default)
-				this.m_setWritePtr = new ParameterSet(ParameterSets.Default, this.m_nType);
-			else if (SettingsSel == ParameterSets.XBeeDefault)
-				this.m_setWritePtr = new ParameterSet(ParameterSets.XBeeDefault, this.m_nType);
-			else if (SettingsSel == ParameterSets.XBeeCustom)
-				this.m_setWritePtr = new ParameterSet(ParameterSets.XBeeDefault, this.m_nType);
-			else if (SettingsSel >= ParameterSets.Bay1 && SettingsSel <= ParameterSets.Generic)
-				this.m_setWritePtr = new ParameterSet(SettingsSel, this.m_nType);
-			else if (SettingsSel >= ParameterSets.XBeeNetwork1 && SettingsSel <= ParameterSets.XBeeGeneric)
-				this.m_setWritePtr = new ParameterSet(SettingsSel, this.m_nType);
-			else
+			ParameterSet pPreset = NewWriteSet(SettingsSel);
+			if (pPreset == null)
 				return false;
+			this.m_setWritePtr = pPreset;
 
 			if (this.m_nDeviceType == XBee)
 			{
@@ -478,6 +459,27 @@ namespace LorriRel
 			this.m_nOperation	= OperationStates.Verify;
 
 			return (StartComs());
+		}
+
+
+
+		///-------------------------------------------------------------------------------------------------
+		/// <summary>   A new copy of the preset a write starts from, so the values a write sets do not
+		/// 			stay in the presets that later writes and FindSettingsMatch use. </summary>
+		///
+		/// <param name="nSettings">    The settings selected. </param>
+		///
+		/// <returns>   The copy, or null for a selection that has no preset. </returns>
+		private ParameterSet NewWriteSet(ParameterSets nSettings)
+		{
+			// XBeeCustom starts from the XBee default; the caller then sets its network ID.
+			if (nSettings == ParameterSets.XBeeCustom)
+				return new ParameterSet(ParameterSets.XBeeDefault, this.m_nType);
+			if (nSettings == ParameterSets.Default || nSettings == ParameterSets.XBeeDefault
+				|| (nSettings >= ParameterSets.Bay1 && nSettings <= ParameterSets.Generic)
+				|| (nSettings >= ParameterSets.XBeeNetwork1 && nSettings <= ParameterSets.XBeeGeneric))
+				return new ParameterSet(nSettings, this.m_nType);
+			return null;
 		}
 
 
