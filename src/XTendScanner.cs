@@ -222,8 +222,7 @@ namespace LorriRel
             {
                 Console.WriteLine("Something happened unexpectedly!!!! Restart!!!");
                 Console.WriteLine(e.ToString());
-                m_nOp = ScannerOp.Idle;
-                m_sockBroadcast?.Close();
+                m_EndOperation();
                 return false;
             }
 
@@ -265,8 +264,7 @@ namespace LorriRel
             {
                 Console.WriteLine("Opps something went wrong trying to get the MAC address!");
                 Console.WriteLine(e.ToString());
-                m_nOp = ScannerOp.Idle;
-                m_sockBroadcast?.Close();
+                m_EndOperation();
                 return false;
             }
 
@@ -320,8 +318,7 @@ namespace LorriRel
             {
                 Console.WriteLine("Opps something went wrong trying to set the IP Address!");
                 Console.WriteLine(e.ToString());
-                m_nOp = ScannerOp.Idle;
-                m_sockBroadcast?.Close();
+                m_EndOperation();
                 return false;
             }
 
@@ -386,8 +383,7 @@ namespace LorriRel
             {
                 Console.WriteLine("Opps something went wrong trying to read the settings!");
                 Console.WriteLine(e.ToString());
-                m_nOp = ScannerOp.Idle;
-                m_sockBroadcast?.Close();
+                m_EndOperation();
                 return false;
             }
 
@@ -441,8 +437,7 @@ namespace LorriRel
             {
                 Console.WriteLine("Something went wrong trying to write settings!");
                 Console.WriteLine(e.ToString());
-                m_nOp = ScannerOp.Idle;
-                m_sockBroadcast?.Close();
+                m_EndOperation();
                 return false;
             }
 
@@ -1743,16 +1738,25 @@ namespace LorriRel
 
         /// <summary>
         /// This ends the operation early on a definite answer. Stopping the timer keeps a timeout
-        /// event from following the final one, and the socket is closed here and not set to null.
+        /// event from following the final one.
         /// </summary>
         private void m_GenerateFinalEvent(ScannerEvent nEvent)
+        {
+            m_EndOperation();
+
+            m_GenerateEvent(nEvent);
+        }
+
+        /// <summary>
+        /// Ends the operation with no event, as a start that fails does. The socket is closed here
+        /// and not set to null.
+        /// </summary>
+        private void m_EndOperation()
         {
             m_nOp = ScannerOp.Idle;
             m_TimerStop(m_tmrScan);
 
             m_sockBroadcast?.Close();
-
-            m_GenerateEvent(nEvent);
         }
 
     }
