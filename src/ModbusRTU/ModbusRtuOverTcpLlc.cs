@@ -285,15 +285,18 @@ namespace LorriRel.ModbusRTU {
             // The Closed state lets the receive callback tell an exception caused by this local
             // close from one caused by the device.
             m_ChangeState(MbRtuRxStates.Closed);
-            if (m_Sock != null) {
+            // The receive callback may drop m_Sock on another thread when the device closes
+            // its side, so the socket is taken once.
+            Socket sock = m_Sock;
+            m_Sock = null;
+            if (sock != null) {
                 // A socket that never connected refuses Shutdown; it is closed all the same.
                 try {
-                    m_Sock.Shutdown(SocketShutdown.Both);
+                    sock.Shutdown(SocketShutdown.Both);
                 } catch (Exception ex) {
                     Console.WriteLine(ex.Message);
                 }
-                m_Sock.Close();
-                m_Sock = null;
+                sock.Close();
             }
         }
 
