@@ -321,9 +321,16 @@ namespace LorriRel
                 {
                     // With getResponse false the response is never read, so the request may finish
                     // only after this method returns.
-                    // Got on a thread-pool thread, which has no synchronization context: called on
-                    // the UI thread, Mono's GetResponse was seen to freeze the window now and then.
-                    WebResponse response = System.Threading.Tasks.Task.Run(() => _httpPost.GetResponse()).Result;
+                    // Got on a thread-pool thread while this thread keeps handling window messages.
+                    // Under Mono a message box shown on a pool thread (a base write's success box)
+                    // leaves that thread a WindowsFormsSynchronizationContext, so the request may
+                    // post part of its completion to the UI thread: a plain wait never ended.
+                    var responseTask = System.Threading.Tasks.Task.Run(() => _httpPost.GetResponse());
+                    while (!responseTask.Wait(10))
+                    {
+                        Application.DoEvents();
+                    }
+                    WebResponse response = responseTask.Result;
                     Console.WriteLine(((HttpWebResponse)response).StatusDescription);
                     Console.WriteLine(((HttpWebResponse)response).StatusCode);
                     if (((HttpWebResponse)response).StatusCode == HttpStatusCode.OK)
